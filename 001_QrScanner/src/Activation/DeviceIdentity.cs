@@ -1,0 +1,10 @@
+namespace Activation
+{
+    /// <summary>
+    /// Wraps the identifier of this device as known to the server.
+    /// </summary>
+    internal sealed class DeviceIdentity
+    {
+        public string DeviceId { get; set; }
+    }
+}

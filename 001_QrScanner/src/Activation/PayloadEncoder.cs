@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using App.Resources;
+
+namespace Activation
+{
+	public sealed class EncodedPayload
+	{
+		private readonly object encoded;
+		private readonly bool isValid;
+
+		public bool GetFlag() => isValid;
+
+		public EncodedPayload(byte[] rawData, bool isValid)
+		{
+			encoded = Convert.ToBase64String(rawData);
+			this.isValid = isValid;
+		}
+
+		public object GetValue() => encoded;
+	}
+
+	public abstract class PayloadEncoder : IDisposable
+	{
+		public string EncodeText(string data)
+		{
+			byte[] arg = Encoding.UTF8.GetBytes(data);
+			byte[] bytes = Transform(arg);
+			// The output wraps the Base64 of the plain UTF-8 bytes and the Base64 of their
+			// transformed bytes between three fixed text pieces.
+			return StringTable.GetText81() + Convert.ToBase64String(arg) + StringTable.GetText82() + Convert.ToBase64String(bytes) + StringTable.GetText83();
+		}
+
+		/// <summary>
+		/// Lazy: each item is transformed only when enumerated, so the encoder must not be disposed
+		/// before enumeration ends.
+		/// </summary>
+		public IEnumerable<byte[]> EncodeAll(IEnumerable<byte[]> encoded)
+		{
+			foreach (byte[] item in encoded)
+			{
+				yield return Transform(item);
+			}
+		}
+
+		public abstract void Dispose();
+
+		protected abstract byte[] Transform(byte[] encodedData);
+	}
+}

@@ -1,0 +1,26 @@
+namespace DeviceSecurity {
+    using Android.App;
+    using Android.Views;
+    
+    
+    /// <summary>
+    /// Toggles FLAG_SECURE on the window of whichever activity is current at the time of the call.
+    /// </summary>
+    internal sealed class ScreenSecurityController: ScreenSecurityBase {
+        
+        /// <summary>
+        /// Acts only on the current activity's window, so activities opened later start without
+        /// this flag.
+        /// </summary>
+        public void SetSecureFlag(bool enabled) {
+            if (enabled) {
+                Window window = Xamarin.Essentials.Platform.CurrentActivity.Window;
+                window.ClearFlags(WindowManagerFlags.Secure);
+            }
+            else {
+                Window window = Xamarin.Essentials.Platform.CurrentActivity.Window;
+                window.AddFlags(WindowManagerFlags.Secure);
+            }
+        }
+    }
+}
