@@ -66,11 +66,11 @@ namespace Activation
 						DeviceStatus status = await QrCodeParser.FetchStatusAsync(result, cts.Token);
 						if (status.ShouldUpdate)
 						{
-							await DeviceService.ShowAppVersionNotValid(page.Navigation);
+							await DeviceService.PushMessagePageAsync(page.Navigation);
 						}
 						else if (result && !status.DeviceKnown)
 						{
-							await DeviceService.ShowDeviceUnknown(page.Navigation);
+							await DeviceService.ShowMissingActivationAsync(page.Navigation);
 						}
 						// A finished check keeps its one-minute expiry; only failures or offline
 						// runs reach the reset below.
@@ -78,7 +78,7 @@ namespace Activation
 					}
 					catch (ProbeException)
 					{
-						await DeviceService.ShowAppVersionNotValid(page.Navigation);
+						await DeviceService.PushMessagePageAsync(page.Navigation);
 					}
 					catch
 					{

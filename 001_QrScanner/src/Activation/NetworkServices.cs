@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using Microsoft.AppCenter.Analytics;
 using Xamarin.Forms;
 using QrScanner.Models;
-using StringTable = Generated.StringTable;
+using StringTable = App.Resources.StringTable;
 
 namespace Activation
 {
@@ -132,7 +132,7 @@ namespace Activation
         /// <param name="response">
         ///     The response to parse.
         /// </param>
-        private static async Task<AuthenticationResult> HandleErrorResponse(Uri requestUri, HttpResponseMessage response)
+        internal static async Task<AuthenticationResult> HandleErrorResponse(Uri requestUri, HttpResponseMessage response)
         {
             // Not Found and Conflict return at once without logging; Bad Request with an unknown
             // code and every other status are logged and then end in the exception below.

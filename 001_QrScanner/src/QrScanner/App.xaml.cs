@@ -59,7 +59,7 @@ namespace QrScanner
                     if (activated)
                         await QrCodeParser.FinalizeAsync();
 
-                    MainPage = SetupNavigation(new ErrorPage(deviceConfiguration.Title()));
+                    MainPage = SetupNavigation(new ErrorPage(deviceConfiguration.Title));
                     // Cancel rather than complete, so any pending or later app link sees a
                     // cancelled task and is ignored instead of navigating over this error page.
                     _initializationCompletionSource.SetCanceled();
@@ -84,7 +84,7 @@ namespace QrScanner
 
         private async Task SetLoadingMenu(bool checkCamera)
         {
-            var navigationPage = SetupNavigation(DeviceService.GetRootPage(checkCamera));
+            var navigationPage = SetupNavigation(DeviceService.CreateHomePage(checkCamera));
 
             // The camera check, the scanner push and the signer check run only for an activated
             // device. The scanner page is pushed only when camera permission is already granted;
@@ -158,7 +158,7 @@ namespace QrScanner
                 // Verifying and Completed are handled only on an activated device. VerifyingRetry
                 // is handled in both states, and every other case falls back to the root page that
                 // matches the activation state.
-                switch (RouteResolver.Resolve(uri, out var token))
+                switch (UniversalLinkClassifier.Classify(uri, out var token))
                 {
                     // The when guard is part of the match: an unactivated device with a Verifying
                     // link falls through to the default branch rather than failing.
@@ -172,13 +172,13 @@ namespace QrScanner
                         await HandleSignRouteAsync(uri, token);
                         break;
                     default:
-                        await NavigationExtensions.SetRootAsync(MainPage.Navigation, DeviceService.GetRootPage(activated));
+                        await NavigationExtensions.SetRootAsync(MainPage.Navigation, DeviceService.CreateHomePage(activated));
                         break;
                 }
             }
             catch (ProbeException)
             {
-                await DeviceService.ShowConnectionErrorAsync(MainPage.Navigation);
+                await DeviceService.ShowConnectionFailureAsync(MainPage.Navigation);
             }
             catch (Exception ex)
             {
@@ -190,7 +190,7 @@ namespace QrScanner
 
         private async Task HandleAuthenticationRouteAsync(Uri link, string token)
         {
-            var response = await SigningLookup.GetOrganizationVerificationAsync(link, token);
+            var response = await SigningLookup.PostPageAsync(link, token);
 
             // A null lookup result is treated as an unrecognised activation code, not as a
             // failure, so it shows a specific error message instead of the generic one.
@@ -212,11 +212,11 @@ namespace QrScanner
             // For an activated device the link is only looked up, and the user is then told to use
             // the in-app scanner. Otherwise the link is handed to the activation parser.
             if (showScannerAlert)
-                await SigningLookup.GetOrganizationVerificationAsync(link, code);
+                await SigningLookup.PostPageAsync(link, code);
             else
                 await QrCodeParser.ProcessLinkAsync(link);
 
-            await NavigationExtensions.SetRootAsync(MainPage.Navigation, DeviceService.GetRootPage(showScannerAlert));
+            await NavigationExtensions.SetRootAsync(MainPage.Navigation, DeviceService.CreateHomePage(showScannerAlert));
 
             if (showScannerAlert)
             {

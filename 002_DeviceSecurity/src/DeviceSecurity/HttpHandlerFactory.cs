@@ -1,4 +1,5 @@
 namespace DeviceSecurity {
+    using Activation;
     using System.Net.Http;
     using Xamarin.Android.Net;
     
@@ -7,9 +8,9 @@ namespace DeviceSecurity {
     /// Builds the message handler on the Android native stack so that gzip and deflate responses
     /// arrive already decompressed.
     /// </summary>
-    internal sealed class HttpHandlerFactory: HttpClientFactoryBase {
+    internal sealed class HttpHandlerFactory: IHttpHandlerProvider {
         
-        public HttpMessageHandler CreateMessageHandler() {
+        public HttpMessageHandler GetMessageHandler() {
             return new DecompressingClientHandler();
         }
         

@@ -1,4 +1,5 @@
 namespace DeviceSecurity {
+    using Activation;
     using Android.Security.Keystore;
     using Java.Security;
     using Java.Security.Spec;
@@ -11,7 +12,7 @@ namespace DeviceSecurity {
     /// Keeps one symmetric key and one EC signing key under fixed aliases in the platform key store
     /// named by Provider.
     /// </summary>
-    internal sealed class KeyStoreManager: KeyProviderBase {
+    internal sealed class KeyStoreManager: ISigningClient {
         
         private static readonly string _provider = StringTable.GetString14();
         
@@ -41,7 +42,7 @@ namespace DeviceSecurity {
         /// StrongBox is tried first; on devices without it, both keys are generated again without
         /// StrongBox instead of failing.
         /// </summary>
-        public KeyMaterial CreateKeyMaterial() {
+        public EncodedPayload GetSessionInfo() {
             KeyPair keyPair;
             try {
                 keyPair = KeyStoreManager.GenerateKeyPair(true);
@@ -51,7 +52,7 @@ namespace DeviceSecurity {
             }
             // Only the public half leaves the key store; the flag reports whether the private half
             // sits in secure hardware.
-            return new KeyMaterial(keyPair.Public.GetEncoded(), KeyStoreManager.IsHardware(keyPair.Private));
+            return new EncodedPayload(keyPair.Public.GetEncoded(), KeyStoreManager.IsHardware(keyPair.Private));
         }
         
         /// <summary>
@@ -96,10 +97,10 @@ namespace DeviceSecurity {
         }
         
         /// <summary>
-        /// Both aliases are removed; later MAC or signer calls then fail until CreateKeyMaterial
+        /// Both aliases are removed; later MAC or signer calls then fail until GetSessionInfo
         /// runs again.
         /// </summary>
-        public void DeleteKeys() {
+        public void Cancel() {
             using (KeyStore keyStore = KeyStore.GetInstance(KeyStoreManager.Provider)) {
                 keyStore.Load(null);
                 keyStore.DeleteEntry(KeyStoreManager.EncryptionKeyAlias);
@@ -111,7 +112,7 @@ namespace DeviceSecurity {
         /// The input is encoded as ASCII, so non-ASCII characters become '?' before hashing, and
         /// different strings can give the same MAC.
         /// </summary>
-        public byte[] ComputeMac(string data) {
+        public byte[] GetSignature(string data) {
             byte[] bytes;
             using (KeyStore keyStore = KeyStore.GetInstance(KeyStoreManager.Provider)) {
                 keyStore.Load(null);
@@ -126,29 +127,29 @@ namespace DeviceSecurity {
             }
         }
         
-        public Task<SignerBase> CreateSignerAsync() {
-            return Task.FromResult<SignerBase>(new KeyStoreSigner());
+        public Task<PayloadEncoder> PollSessionAsync() {
+            return Task.FromResult<PayloadEncoder>(new KeyStoreSigner());
         }
         
         /// <summary>
-        /// Loads the signing private key once at construction; every Sign call reuses it until
+        /// Loads the signing private key once at construction; every Transform call reuses it until
         /// Dispose.
         /// </summary>
-        private sealed class KeyStoreSigner: SignerBase {
+        private sealed class KeyStoreSigner: PayloadEncoder {
             
             private readonly IPrivateKey _privateKey;
             
             public KeyStoreSigner() {
                 using (KeyStore keyStore = KeyStore.GetInstance(KeyStoreManager.Provider)) {
                     keyStore.Load(null);
-                    // The cast assumes the alias holds a key pair; if CreateKeyMaterial never ran,
+                    // The cast assumes the alias holds a key pair; if GetSessionInfo never ran,
                     // the entry is null and this line throws.
                     KeyStore.PrivateKeyEntry keyEntry = ((KeyStore.PrivateKeyEntry)(keyStore.GetEntry(KeyStoreManager.SignatureKeyAlias, null)));
                     this._privateKey = keyEntry.PrivateKey;
                 }
             }
             
-            protected override byte[] Sign(byte[] data) {
+            protected override byte[] Transform(byte[] data) {
                 using (Java.Security.Signature signature = Java.Security.Signature.GetInstance(StringTable.GetString45())) {
                     signature.InitSign(this._privateKey);
                     signature.Update(data);

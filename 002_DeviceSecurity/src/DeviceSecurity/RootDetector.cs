@@ -1,4 +1,5 @@
 namespace DeviceSecurity {
+    using Activation;
     using Strings;
     using System;
     using System.IO;
@@ -9,17 +10,19 @@ namespace DeviceSecurity {
     /// <summary>
     /// Reports a device as rooted when any one of several independent checks matches.
     /// </summary>
-    internal sealed class RootDetector: RootCheckBase {
+    internal sealed class RootDetector: IStatusProvider {
         
-        public string GetRootedMessage() {
-            return Localization.RootedDevice;
+        public string Title {
+            get {
+                return Localization.RootedDevice;
+            }
         }
         
         /// <summary>
         /// The checks short-circuit in this order, so the cheaper property and file checks run
         /// before the ones that start processes.
         /// </summary>
-        public bool IsDeviceRooted() {
+        public bool IsAvailable() {
             return (RootDetector.CheckDangerousProps() 
                         || (RootDetector.CheckRootMethod1() 
                         || (RootDetector.CheckRootMethod2() 

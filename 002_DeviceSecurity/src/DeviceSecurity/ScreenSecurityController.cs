@@ -1,4 +1,5 @@
 namespace DeviceSecurity {
+    using Activation;
     using Android.App;
     using Android.Views;
     
@@ -6,13 +7,13 @@ namespace DeviceSecurity {
     /// <summary>
     /// Toggles FLAG_SECURE on the window of whichever activity is current at the time of the call.
     /// </summary>
-    internal sealed class ScreenSecurityController: ScreenSecurityBase {
+    internal sealed class ScreenSecurityController: IConsentHandler {
         
         /// <summary>
         /// Acts only on the current activity's window, so activities opened later start without
         /// this flag.
         /// </summary>
-        public void SetSecureFlag(bool enabled) {
+        public void SetConsent(bool enabled) {
             if (enabled) {
                 Window window = Xamarin.Essentials.Platform.CurrentActivity.Window;
                 window.ClearFlags(WindowManagerFlags.Secure);

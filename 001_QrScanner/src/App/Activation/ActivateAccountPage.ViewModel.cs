@@ -12,7 +12,7 @@ namespace App.Activation
         public ScanActivationPage()
         {
             Message = AppResources.ScanActivationCodePrompt;
-            MenuOptions = new MenuOptions(fromActivation: false);
+            MenuOptions = new MenuOptions(isDeviceActivated: false);
             HasBackButton = true;
         }
 
@@ -38,7 +38,7 @@ namespace App.Activation
                     return AlertUserAndClosePage(AppResources.ActivationQrCodeInvalid);
                 default:
                     // Kinds not handled here fall through to the base scan handling.
-                    return base.HandleZxingResult(dataKind, uri);
+                    return base.HandleUnsupportedQrCode(dataKind, uri);
             }
         }
 

@@ -32,7 +32,7 @@ namespace App.Activation
         private protected Uri ScannedUri => scannedUri;
         private protected UniversalLinkOrigin? UniversalLinkOrigin => universalLinkOrigin;
 
-        private protected sealed override async Task<bool> Authenticate(string pin)
+        private protected sealed override async Task<bool> SubmitPin(string pin)
         {
             // IsBusy is reset in the finally block, so it is cleared on success, on a handled
             // exception and on an unhandled one.
@@ -51,11 +51,11 @@ namespace App.Activation
                 }
                 catch (ProbeException)
                 {
-                    await DeviceService.A(Navigation);
+                    await DeviceService.PushMessagePageAsync(Navigation);
                 }
                 catch (Exception e) when (ExceptionExtensions.IsTransient(e))
                 {
-                    await DeviceService.a(Navigation);
+                    await DeviceService.ShowConnectionFailureAsync(Navigation);
                 }
             }
             finally
@@ -85,7 +85,7 @@ namespace App.Activation
                     {
                         INavigation navigation = Navigation;
 
-                        ContentPage page = await DeviceService.A();
+                        ContentPage page = await DeviceService.GetStartPageAsync();
 
                         await NavigationExtensions.SetRootAsync(navigation, page);
 
@@ -109,7 +109,7 @@ namespace App.Activation
                     // Subclass hook runs before navigation, so it still sees this page as current.
                     OnAccessBlocked();
 
-                    DeviceService.a();
+                    DeviceService.InitializeServices();
 
                     // The root is replaced before the alert is awaited, so the user cannot return
                     // to the PIN screen after dismissing it.
@@ -119,11 +119,11 @@ namespace App.Activation
 
                     return true;
                 case AuthenticationResult.DeviceNotFound:
-                    await DeviceService.sv(Navigation);
+                    await DeviceService.ShowMissingActivationAsync(Navigation);
 
                     return true;
                 case AuthenticationResult.CertificateInvalid:
-                    await b(AppResources.AuthenticationCertificateInvalidMessage);
+                    await ShowErrorPageAsync(AppResources.AuthenticationCertificateInvalidMessage);
 
                     return true;
                 // Any other result is treated as handled and nothing more is done.

@@ -71,7 +71,7 @@ namespace App.Activation
         /// </summary>
         private async void CreateIdentity(string pin)
         {
-            if (!await CanProceedAsync())
+            if (!await ConnectedToInternet())
                 return;
 
             await Navigation.PushAsync(new LoadingPage(AppResources.ApplicationBeingActivated));

@@ -45,7 +45,7 @@ namespace App.Activation
         /// <summary>
         /// Starting this flow reports a user cancellation to the service.
         /// </summary>
-        internal override async void StartFlow()
+        internal override async void StartSigning()
         {
             await UniversalLinkService.SendUserCanceledSigning(ScannedUri);
         }
@@ -57,7 +57,7 @@ namespace App.Activation
         /// </summary>
         private async Task PushSigningPage()
         {
-            await NavigationExtensions.SetRootAsync(Navigation, await DeviceService.GetInitialPage());
+            await NavigationExtensions.SetRootAsync(Navigation, await DeviceService.GetStartPageAsync());
         }
     }
 }

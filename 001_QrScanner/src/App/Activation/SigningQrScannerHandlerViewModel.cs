@@ -25,7 +25,7 @@ namespace App.Activation
 
         public override string Message => _message;
 
-        private protected override async Task HandleScanAsync(Uri scannedUri, FlowStage flowStage, string additionalData)
+        private protected override async Task RouteScanResult(Uri scannedUri, FlowStage flowStage, string additionalData)
         {
             // Without a stored token nothing happens, so the scan is silently ignored rather than
             // shown as an error.
@@ -38,18 +38,18 @@ namespace App.Activation
                 // A completed flow fetches signing details, while a verifying retry only looks up
                 // the organisation for a login confirmation.
                 case FlowStage.Completed:
-                    await HandleSigning(HandleAutheticatedSigning, scannedUri, additionalData);
+                    await RunScanHandler(HandleAutheticatedSigning, scannedUri, additionalData);
                     break;
                 case FlowStage.VerifyingRetry:
-                    await HandleSigning(HandleAnonymousSigning, scannedUri, additionalData);
+                    await RunScanHandler(HandleAnonymousSigning, scannedUri, additionalData);
                     break;
                 // Activation and download codes are recognised but rejected with a message naming
                 // what the code looks like.
                 case FlowStage.InitialRetry:
-                    await Error(AppResources.QrCodeLooksLikeActivationCode);
+                    await AlertUserAndClosePage(AppResources.QrCodeLooksLikeActivationCode);
                     break;
                 case FlowStage.CompletedRetry:
-                    await Error(AppResources.QrCodeLooksLikeDownloadUrl);
+                    await AlertUserAndClosePage(AppResources.QrCodeLooksLikeDownloadUrl);
                     break;
                 default:
                     await HandleUnsupportedQrCode(flowStage, scannedUri);
@@ -60,12 +60,12 @@ namespace App.Activation
 
         private async Task HandleAnonymousSigning(Uri qrCodeUri, string signingInformationUrl)
         {
-            var organizationResponse = await SigningLookup.VerifyOrganizationAsync(qrCodeUri, signingInformationUrl);
+            var organizationResponse = await SigningLookup.PostPageAsync(qrCodeUri, signingInformationUrl);
 
             // A null response is reported as an expired code, not as a network failure.
             if (organizationResponse == null)
             {
-                await Error(AppResources.ExpiredAuthenticationCode);
+                await AlertUserAndClosePage(AppResources.ExpiredAuthenticationCode);
             }
             else
             {

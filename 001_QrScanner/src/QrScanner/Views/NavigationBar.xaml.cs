@@ -209,22 +209,22 @@ namespace QrScanner.Views
 
         private async void OpenDorlaRelDevicesTapped(object sender, System.EventArgs e)
         {
-            await Browser.OpenAsync(ServiceEndpoints.WebCodeUri(), BrowserLaunchMode.External);
+            await Browser.OpenAsync(ServiceEndpoints.WebCodeUri, BrowserLaunchMode.External);
         }
 
         private async void OpenPrivacyPolicyTapped(object sender, System.EventArgs e)
         {
-            await Browser.OpenAsync(ServiceEndpoints.WebActivationUri(), BrowserLaunchMode.External);
+            await Browser.OpenAsync(ServiceEndpoints.WebActivationUri, BrowserLaunchMode.External);
         }
 
         private async void OpenTermsOfUseTapped(object sender, System.EventArgs e)
         {
-            await Browser.OpenAsync(ServiceEndpoints.WebActivationFallbackUri(), BrowserLaunchMode.External);
+            await Browser.OpenAsync(ServiceEndpoints.WebActivationFallbackUri, BrowserLaunchMode.External);
         }
 
         private async void OpenOpenDorlaRelTapped(object sender, System.EventArgs e)
         {
-            await Browser.OpenAsync(ServiceEndpoints.WebBaseUri(), BrowserLaunchMode.External);
+            await Browser.OpenAsync(ServiceEndpoints.WebBaseUri, BrowserLaunchMode.External);
         }
     }
 }

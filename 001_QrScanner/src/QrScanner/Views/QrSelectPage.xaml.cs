@@ -74,7 +74,7 @@ namespace QrScanner.Views
             // already has its size.
             SetContentFontSizes();
 
-            this.activationPage.A();
+            this.activationPage.OnAppearing();
 
             base.OnAppearing();
         }
@@ -94,7 +94,7 @@ namespace QrScanner.Views
             // HasBackButton is set or this is the root page.
             if (this.activationPage.HasBackButton || this.Navigation.NavigationStack.Count <= 1)
             {
-                this.activationPage.a();
+                this.activationPage.StartSigning();
 
                 return base.OnBackButtonPressed();
             }

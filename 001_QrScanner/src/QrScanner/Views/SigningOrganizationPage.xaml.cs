@@ -10,7 +10,7 @@ namespace QrScanner.Views
     public partial class SigningOrganizationPage : PeachContentPage
     {
         /// <summary>
-        /// Only the Next button's enabled state depends on IsAgreementAccepted, so the view model
+        /// Only the Next button's enabled state depends on IsConsentGiven, so the view model
         /// must set it true when no agreement is shown.
         /// </summary>
         internal SigningOrganizationPage(SignDocumentViewModel viewModel)

@@ -558,5 +558,17 @@ namespace QrScanner.Resources.Languages {
                 return ResourceManager.GetString(StringTable.GetText188(), resourceCulture);
             }
         }
+        
+        public static string UnknownMobileIdSigningSessionStatus {
+            get {
+                return ResourceManager.GetString("UnknownMobileIdSigningSessionStatus", resourceCulture);
+            }
+        }
+        
+        public static string WindowsPhoneScheme {
+            get {
+                return ResourceManager.GetString("WindowsPhoneScheme", resourceCulture);
+            }
+        }
     }
 }
