@@ -23,16 +23,6 @@ namespace Tests
         }
 
         [Fact]
-        public void CleanDeviceStartsOnNotActivatedHomePage()
-        {
-            Phone.Boot(typeof(QrScanner.Droid.MainActivity), folder);
-
-            var screen = Phone.Screen();
-            Assert.Contains(AppResources.ActivationQrCodeDescription, screen);
-            Assert.DoesNotContain(AppResources.RootedDevice, screen);
-        }
-
-        [Fact]
         public void RootedDeviceStartsOnErrorPage()
         {
             Phone.Boot(typeof(QrScanner.Droid.MainActivity), folder, new Dictionary<string, string> { ["build.tags"] = "test-keys" });

@@ -31,6 +31,7 @@ namespace StandIn
         static Dictionary<string, string> settings = new Dictionary<string, string>();
         static readonly List<string> news = new List<string>();
         static TaskCompletionSource<string> scan;
+        static bool scanInPage;
         static string ended, note;
         internal static readonly List<Activity> Stack = new List<Activity>();
         internal static readonly List<Shown> Dialogs = new List<Shown>();
@@ -167,7 +168,7 @@ namespace StandIn
             return result;
         }
 
-        static bool WaitingForUser => Dialogs.Count > 0 || (scan != null && !scan.Task.IsCompleted);
+        static bool WaitingForUser => Dialogs.Count > 0 || (scan != null && !scanInPage && !scan.Task.IsCompleted);
 
         // Settled: nothing queued or running, no async operation pending (or the app waits for the user),
         // no delayed post due within 2 s; or 15 s passed.
@@ -211,9 +212,10 @@ namespace StandIn
             d.Answer.TrySetResult(button);
         }
 
-        public static Task<string> Scan()
+        // inPage: a camera view inside a page, which holds no pending work while it waits, so it does not count as waiting for the user.
+        public static Task<string> Scan(bool inPage = false)
         {
-            lock (Gate) { scan = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously); return scan.Task; }
+            lock (Gate) { scanInPage = inPage; scan = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously); return scan.Task; }
         }
 
         // The camera closes without a result (its page left the screen).

@@ -66,7 +66,7 @@ namespace ZXing.Net.Mobile.Forms
         {
             if (camera != null || !Shown)
                 return;
-            camera = Phone.Scan();
+            camera = Phone.Scan(inPage: true);
             camera.ContinueWith(scan => Seen(scan.Result), TaskScheduler.FromCurrentSynchronizationContext());
         }
 
