@@ -5,7 +5,8 @@
 # pro.turbo-smtp.com at 127.0.0.1 in /etc/hosts, then builds and starts the servers unless their ports
 # already answer, and waits until they do. The CA's revocation list is served on
 # http://127.0.0.1:5480/ca.crl, since MailKit checks it (the CA's name is new each time, so no cached list
-# of an earlier CA is used). Run files go to stubs/.run/. Safe to run twice.
+# of an earlier CA is used). Run files go to stubs/.run/. Safe to run twice. Which checkout's servers run, and
+# their process ids, is kept in /tmp/qrscanner-stand-in-servers; servers of another checkout are stopped first.
 set -e
 cd "$(dirname "$0")"
 certs=.run/certs
@@ -41,20 +42,30 @@ wait_for() {
   for i in $(seq 120); do answers $1 && return 0; sleep 0.5; done
   echo "$2 did not start on port $1:" >&2; tail -n 20 .run/$2.log >&2; return 1
 }
+servers=/tmp/qrscanner-stand-in-servers
+if [ -f $servers ] && [ "$(head -n 1 $servers)" != "$PWD" ]; then
+  tail -n +2 $servers | xargs -r kill 2>/dev/null || true
+  for port in 5480 587 5443; do for i in $(seq 60); do answers $port || break; sleep 0.5; done; done
+  rm -f $servers
+fi
+[ -f $servers ] || echo "$PWD" > $servers
 
 if ! answers 5480; then
   nohup python3 -m http.server 5480 --bind 127.0.0.1 --directory $certs > .run/crl.log 2>&1 &
+  echo $! >> $servers
 fi
 if ! answers 587; then
   dotnet build MailServer/MailServer.csproj -nologo -v q > .run/mailserver.log || { cat .run/mailserver.log; exit 1; }
   nohup dotnet MailServer/bin/Debug/net10.0/MailServer.dll MailServer/mailserver.json >> .run/mailserver.log 2>&1 &
+  echo $! >> $servers
 fi
 if [ -f BackEnd/BackEnd.csproj ] && ! answers 5443; then
   dotnet build BackEnd/BackEnd.csproj -nologo -v q > .run/backend.log || { cat .run/backend.log; exit 1; }
   (cd BackEnd && ASPNETCORE_URLS=https://localhost:5443 \
     ASPNETCORE_Kestrel__Certificates__Default__Path=../.run/certs/localhost.pfx \
     ASPNETCORE_Kestrel__Certificates__Default__Password= \
-    nohup dotnet bin/Debug/net10.0/BackEnd.dll >> ../.run/backend.log 2>&1 &)
+    exec nohup dotnet bin/Debug/net10.0/BackEnd.dll >> ../.run/backend.log 2>&1) &
+  echo $! >> $servers
 fi
 wait_for 5480 crl
 wait_for 587 mailserver
