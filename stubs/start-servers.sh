@@ -48,7 +48,8 @@ if [ -f $servers ] && [ "$(head -n 1 $servers)" != "$PWD" ]; then
   for port in 5480 587 5443; do for i in $(seq 60); do answers $port || break; sleep 0.5; done; done
   rm -f $servers
 fi
-[ -f $servers ] || echo "$PWD" > $servers
+alive=$(for pid in $(tail -n +2 $servers 2>/dev/null); do kill -0 $pid 2>/dev/null && echo $pid; done; true)
+printf '%s\n' "$PWD" $alive > $servers
 
 if ! answers 5480; then
   nohup python3 -m http.server 5480 --bind 127.0.0.1 --directory $certs > .run/crl.log 2>&1 &
