@@ -44,6 +44,22 @@ namespace Tests
             screen = Phone.Do("scan");
             Assert.Contains("Employee not found", screen);
             Assert.Contains("QRscanner.MainActivity", screen);
+
+            // A photo that cannot be downloaded leaves the employee shown without one.
+            Phone.Do("tap btnScan");
+            screen = Phone.Do("scan 1004");
+            Assert.Contains("Kate Doyle", screen);
+            Assert.DoesNotContain("[image", screen);
+        }
+
+        [Fact]
+        public void OfflineScanTellsTheFailure()
+        {
+            Phone.Boot(typeof(QRscanner.MainActivity), folder, new System.Collections.Generic.Dictionary<string, string> { ["network"] = "off" });
+            Phone.Do("tap btnScan");
+            var screen = Phone.Do("scan 1001");
+            Assert.Contains("toast: Unable to resolve host", screen);
+            Assert.DoesNotContain("(progress:", screen);
         }
 
         [Fact]
@@ -68,6 +84,9 @@ namespace Tests
             Assert.Contains("Email: 'ann@example.com'", saved);
             Assert.Contains("Phone: '0871234567'", saved);
             Assert.Contains("Message: '" + text + "'", saved);
+            // The mail is sent from the app's own address; the sender is the one to reply to.
+            Assert.DoesNotContain("From: Ann Test <ann@example.com>", saved);
+            Assert.Contains("Reply-To: Ann Test <ann@example.com>", saved);
             Assert.Contains("QRscanner.MainActivity", Phone.Do("dialog OK"));
 
             Phone.Do("tap Email Us");

@@ -1,10 +1,12 @@
 // Stands in for the staff web service's client (the AGWebService web reference of the staff QR scanner):
 // CheckOperator looks the scanned code up in employees.csv beside this assembly (Name,Code,Status,Avatar)
-// and returns the employee's row; an avatar is a picture in avatars/, given as a file:// address.
+// and returns the employee's row; an avatar is a picture in avatars/, given as a file:// address. On an offline
+// device (the setting network=off) the call fails as the web reference's does.
 using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
 
 namespace AGWebService
 {
@@ -12,6 +14,8 @@ namespace AGWebService
     {
         public DataTable CheckOperator(string code)
         {
+            if (StandIn.Phone.Setting("network", "on") == "off")
+                throw new WebException("Unable to resolve host: No address associated with hostname", WebExceptionStatus.NameResolutionFailure);
             var table = new DataTable("Operator");
             foreach (var column in new[] { "Name", "Code", "Status", "Avatar" })
                 table.Columns.Add(column);

@@ -56,8 +56,9 @@ namespace Activation
             catch (Exception ex) when (ExceptionExtensions.IsTransient(ex))
             {
                 // Only one retry, and only for exceptions classed as transient; if the second
-                // attempt throws, the exception reaches the caller.
-                response = await _httpClient.PostAsync(requestUri, content).ConfigureAwait(false);
+                // attempt throws, the exception reaches the caller. The retry sends new content,
+                // since the first send may have disposed it.
+                response = await _httpClient.PostAsync(requestUri, new StringContent(body, Encoding.UTF8, StringTable.GetText278())).ConfigureAwait(false);
             }
 
             // Any status other than 200, including other 2xx codes, is logged with the base

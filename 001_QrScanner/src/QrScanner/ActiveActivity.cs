@@ -13,7 +13,7 @@ namespace QRscanner
 	[Activity (Label = "Employee is active", MainLauncher = false, ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait, Theme = "@style/Theme.Main")]			
 	public class ActiveActivity : Activity 
     {
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override async void OnCreate(Bundle savedInstanceState)
         {
             // RequestWindowFeature must come before SetContentView, or Android throws when the
             // content is already set.
@@ -35,10 +35,17 @@ namespace QRscanner
 
             txtName.Text = vName;
             txtID.Text = vCode;
-            // The image is downloaded on the UI thread, so OnCreate blocks until the download
-            // finishes or throws.
-            Bitmap bitmap = GetImageBitmapFromUrl(vAvatar);
-            imgEmp.SetImageBitmap(bitmap);
+            // The photo downloads on a worker thread, off the UI thread; a failed download (offline,
+            // unreachable or not found) shows no image.
+            try
+            {
+                Bitmap bitmap = await System.Threading.Tasks.Task.Run(() => GetImageBitmapFromUrl(vAvatar));
+                imgEmp.SetImageBitmap(bitmap);
+            }
+            catch (WebException)
+            {
+                imgEmp.SetImageBitmap(null);
+            }
             
         }
 

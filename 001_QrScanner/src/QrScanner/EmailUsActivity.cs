@@ -130,9 +130,10 @@ namespace QRscanner
             {
 
                 var message = new MimeMessage();
-                // The sender's own address goes in From, so the mail appears to come from the
-                // person who filled in the form.
-                message.From.Add(new MailboxAddress(Name, Email.Trim()));
+                // The app's own address goes in From, so the relay sends for its own domain; the
+                // person who filled in the form is the Reply-To.
+                message.From.Add(new MailboxAddress("Staff Check App", "enquiries@company.example"));
+                message.ReplyTo.Add(new MailboxAddress(Name, Email.Trim()));
                 message.To.Add(new MailboxAddress("Staff Notification", "enquiries@company.example"));
                 message.Subject = "Enquiry from Staff Check App";
                 message.Body = new TextPart("html")

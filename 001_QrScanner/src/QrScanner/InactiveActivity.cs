@@ -12,7 +12,7 @@ namespace QRscanner
 	[Activity (Label = "Employee is inactive", Theme = "@style/Theme.Main")]			
 	public class InactiveActivity : Activity 
     {
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override async void OnCreate(Bundle savedInstanceState)
         {
             // Must run before SetContentView, or Android throws.
             RequestWindowFeature(Android.Views.WindowFeatures.NoTitle);
@@ -31,10 +31,17 @@ namespace QRscanner
 
             txtName.Text = vName;
             txtID.Text = vCode;
-            // Downloads the photo synchronously on the UI thread, blocking OnCreate until it
-            // finishes or fails.
-            Bitmap bitmap = GetImageBitmapFromUrl(vAvatar);
-            imgEmp.SetImageBitmap(bitmap);
+            // The photo downloads on a worker thread, off the UI thread; a failed download (offline,
+            // unreachable or not found) shows no image.
+            try
+            {
+                Bitmap bitmap = await System.Threading.Tasks.Task.Run(() => GetImageBitmapFromUrl(vAvatar));
+                imgEmp.SetImageBitmap(bitmap);
+            }
+            catch (WebException)
+            {
+                imgEmp.SetImageBitmap(null);
+            }
 
 
         }

@@ -63,6 +63,9 @@ namespace QRscanner
                     .ContinueWith((result) => RunOnUiThread(() =>
                     {
                         progressDialog.Dismiss();
+                        // A failed web service call is told to the user instead of being lost.
+                        if (result.IsFaulted)
+                            Toast.MakeText(this, result.Exception.GetBaseException().Message, ToastLength.Long).Show();
 
                     }));
                 }

@@ -109,8 +109,7 @@ namespace DeviceSecurity {
         }
         
         /// <summary>
-        /// The input is encoded as ASCII, so non-ASCII characters become '?' before hashing, and
-        /// different strings can give the same MAC.
+        /// The input is encoded as UTF-8, so every character, not only ASCII, counts in the MAC.
         /// </summary>
         public byte[] GetSignature(string data) {
             byte[] bytes;
@@ -120,7 +119,7 @@ namespace DeviceSecurity {
                 using (Java.Security.IKey key = keyStore.GetKey(KeyStoreManager.EncryptionKeyAlias, null)) {
                     using (Mac mac = Mac.GetInstance(StringTable.GetString9())) {
                         mac.Init(key);
-                        bytes = System.Text.Encoding.ASCII.GetBytes(data);
+                        bytes = System.Text.Encoding.UTF8.GetBytes(data);
                         return mac.DoFinal(bytes);
                     }
                 }

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Activation;
 using App.Onboarding;
+using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json;
 using QrScanner.Resources.Languages;
 using QrScanner.Views;
@@ -66,49 +67,58 @@ namespace App.Activation
         }
 
         /// <summary>
-        /// Declared async void, so an exception thrown outside RunGuardedAsync is not seen by the
-        /// caller.
+        /// Declared async void, so every exception is handled here: RunGuardedAsync takes the
+        /// network ones, and any other failure shows the error page.
         /// </summary>
         private async void CreateIdentity(string pin)
         {
-            if (!await ConnectedToInternet())
-                return;
-
-            await Navigation.PushAsync(new LoadingPage(AppResources.ApplicationBeingActivated));
-            // Allow the loading page to display first
-            await Task.Delay(200);
-            var task = CreatePrivateKeyTask;
-
-            // The key was started on the welcome page, so this usually completes at once.
-            var (cryptographer, privateKey) = await task;
-            // The PIN is signed with the device key, and only this signature is sent, as Base64.
-            var password = cryptographer.GetSignature(pin);
-            var activationAsJson = new ActivationRequest
+            try
             {
-                ActivationId = ActivationInfo.ActivationId,
-                VerificationCode = ActivationInfo.VerificationCode,
-                PublicKey = privateKey.GetValue(),
-                Password = Convert.ToBase64String(password),
-                Device = new DeviceDescription
+                if (!await ConnectedToInternet())
+                    return;
+
+                await Navigation.PushAsync(new LoadingPage(AppResources.ApplicationBeingActivated));
+                // Allow the loading page to display first
+                await Task.Delay(200);
+                var task = CreatePrivateKeyTask;
+
+                // The key was started on the welcome page, so this usually completes at once.
+                var (cryptographer, privateKey) = await task;
+                // The PIN is signed with the device key, and only this signature is sent, as Base64.
+                var password = cryptographer.GetSignature(pin);
+                var activationAsJson = new ActivationRequest
                 {
-                    Name = DeviceInfoSanitizer.Truncate(DeviceInfo.Name, 256),
-                    Manufacturer = DeviceInfoSanitizer.Truncate(DeviceInfo.Manufacturer, 256),
-                    Model = DeviceInfoSanitizer.Truncate(DeviceInfo.Model, 256),
-                    UsesSecureHardware = privateKey.GetFlag(),
-                },
-                DateTimeUtc = DateTime.UtcNow,
-            };
+                    ActivationId = ActivationInfo.ActivationId,
+                    VerificationCode = ActivationInfo.VerificationCode,
+                    PublicKey = privateKey.GetValue(),
+                    Password = Convert.ToBase64String(password),
+                    Device = new DeviceDescription
+                    {
+                        Name = DeviceInfoSanitizer.Truncate(DeviceInfo.Name, 256),
+                        Manufacturer = DeviceInfoSanitizer.Truncate(DeviceInfo.Manufacturer, 256),
+                        Model = DeviceInfoSanitizer.Truncate(DeviceInfo.Model, 256),
+                        UsesSecureHardware = privateKey.GetFlag(),
+                    },
+                    DateTimeUtc = DateTime.UtcNow,
+                };
 
-            // The encoder is disposed when the method ends, after the guarded send has finished.
-            using var encoder = await cryptographer.PollSessionAsync();
-            var response = encoder.EncodeText(JsonConvert.SerializeObject(activationAsJson));
+                // The encoder is disposed when the method ends, after the guarded send has finished.
+                using var encoder = await cryptographer.PollSessionAsync();
+                var response = encoder.EncodeText(JsonConvert.SerializeObject(activationAsJson));
 
-            await RunGuardedAsync(async () =>
+                await RunGuardedAsync(async () =>
+                {
+                    var (message, succeeded) = await QrCodeParser.ParseActivationResponse(response);
+                    PageMessage = message;
+                    NavigateToResult(succeeded);
+                });
+            }
+            catch (Exception ex)
             {
-                var (message, succeeded) = await QrCodeParser.ParseActivationResponse(response);
-                PageMessage = message;
-                NavigateToResult(succeeded);
-            });
+                // A failed key, signer or response leaves the loading page for the error page.
+                Crashes.TrackError(ex);
+                await NavigationExtensions.PushAndReplaceRootAsync(Navigation, new ErrorPage());
+            }
         }
 
         /// <summary>

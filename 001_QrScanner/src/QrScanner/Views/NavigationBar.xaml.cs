@@ -122,7 +122,9 @@ namespace QrScanner.Views
             switch (e.StatusType)
             {
                 case GestureStatus.Running:
-                    _menuPanel.TranslationX = System.Math.Max(0, _menuPanel.TranslationX + e.TotalX);
+                    // The open panel starts at 0 and TotalX is the whole drag so far, as in
+                    // HandleMenuPanRunning.
+                    _menuPanel.TranslationX = System.Math.Max(0, e.TotalX);
                     break;
                 case GestureStatus.Completed:
                     HandleMenuPanCompleted((VisualElement)Parent);

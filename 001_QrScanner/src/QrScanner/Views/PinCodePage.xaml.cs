@@ -31,26 +31,30 @@ namespace QrScanner.Views
 			grid.RowDefinitions.Add(new RowDefinition { Height = (GridLength)heightConverter.ConvertFromInvariantString(StringTable.GetText255()) });
 			grid.RowDefinitions.Add(new RowDefinition { Height = (GridLength)heightConverter.ConvertFromInvariantString(StringTable.GetText211()) });
 
+			// The title, error and message labels stack in the first row instead of overlapping.
+			var header = new StackLayout { Spacing = 0d };
+			grid.Children.Add(header);
+
 			var titleLabel = new Label
 			{
 				Text = StringTable.GetText256(),
 				Margin = new Thickness(20d, 20d, 20d, 10d)
 			};
-			grid.Children.Add(titleLabel);
+			header.Children.Add(titleLabel);
 
 			var messageLabel = new Label();
 			messageLabel.SetBinding(Label.TextProperty, StringTable.GetText257());
 			messageLabel.TextColor = (Color)FindStaticResource(StringTable.GetText16());
 			messageLabel.Margin = new Thickness(20d, 20d, 20d, 10d);
 			messageLabel.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetText260());
-			grid.Children.Add(messageLabel);
+			header.Children.Add(messageLabel);
 
 			var detailLabel = new Label();
 			detailLabel.SetBinding(Label.TextProperty, StringTable.GetText76());
 			detailLabel.TextColor = (Color)FindStaticResource(StringTable.GetText15());
 			detailLabel.Margin = new Thickness(20d, 20d, 20d, 10d);
 			detailLabel.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetText260());
-			grid.Children.Add(detailLabel);
+			header.Children.Add(detailLabel);
 
 			var pinPad = new PinPadView();
 			pinPad.SetBinding(PinPadView.PinValidatorProperty, StringTable.GetText203());
