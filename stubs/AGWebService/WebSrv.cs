@@ -14,7 +14,7 @@ namespace AGWebService
     {
         public DataTable CheckOperator(string code)
         {
-            if (StandIn.Phone.Setting("network", "on") == "off")
+            if (StandIn.Phone.Offline)
                 throw new WebException("Unable to resolve host: No address associated with hostname", WebExceptionStatus.NameResolutionFailure);
             var table = new DataTable("Operator");
             foreach (var column in new[] { "Name", "Code", "Status", "Avatar" })

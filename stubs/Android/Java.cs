@@ -145,7 +145,7 @@ namespace Xamarin.Android.Net
     {
         protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            if (Phone.Setting("network", "on") == "off")
+            if (Phone.Offline)
                 throw new HttpRequestException("Unable to resolve host \"" + request.RequestUri?.Host + "\": No address associated with hostname");
             return base.SendAsync(request, cancellationToken);
         }

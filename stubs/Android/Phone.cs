@@ -89,6 +89,9 @@ namespace StandIn
         public static string Setting(string key, string fallback = null) =>
             settings.TryGetValue(key, out var v) ? v : fallback;
 
+        // The device is offline when the setting network=off.
+        public static bool Offline => Setting("network", "on") == "off";
+
         // The device path /x/y as a file of this machine: always inside Folder, never this machine's /.
         public static string DevicePath(string path) =>
             Path.Join(Folder, Path.GetFullPath("/" + (path ?? "").TrimStart('/')));

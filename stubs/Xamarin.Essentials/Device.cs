@@ -30,7 +30,7 @@ namespace Xamarin.Essentials
 
     public static class Connectivity
     {
-        public static NetworkAccess NetworkAccess => Phone.Setting("network", "on") == "off" ? NetworkAccess.None : NetworkAccess.Internet;
+        public static NetworkAccess NetworkAccess => Phone.Offline ? NetworkAccess.None : NetworkAccess.Internet;
     }
 
     public enum PermissionStatus { Unknown, Denied, Disabled, Granted, Restricted }
