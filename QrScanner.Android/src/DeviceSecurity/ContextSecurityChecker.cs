@@ -20,7 +20,7 @@ namespace DeviceSecurity {
             this._context = context;
         }
         
-        public bool B() {
+        public bool IsRootManagerInstalled() {
             foreach (string packageName in ContextSecurityChecker.RootManagerPackages) {
                 try {
                     this._context.PackageManager.GetPackageInfo(packageName, 0);

@@ -89,9 +89,9 @@ namespace DeviceSecurity {
             // From Android 12 the security level is read instead of IsInsideSecureHardware; levels
             // 1 and 2 count as hardware.
             if ((Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.S)) {
-                int sdkInt = keyInfo.SecurityLevel;
-                return ((sdkInt == 1) 
-                            || (sdkInt == 2));
+                int securityLevel = keyInfo.SecurityLevel;
+                return ((securityLevel == 1) 
+                            || (securityLevel == 2));
             }
             return keyInfo.IsInsideSecureHardware;
         }
@@ -112,15 +112,13 @@ namespace DeviceSecurity {
         /// The input is encoded as UTF-8, so every character, not only ASCII, counts in the MAC.
         /// </summary>
         public byte[] GetSignature(string data) {
-            byte[] bytes;
             using (KeyStore keyStore = KeyStore.GetInstance(KeyStoreManager.Provider)) {
                 keyStore.Load(null);
                 keyStore.GetEntry(KeyStoreManager.EncryptionKeyAlias, null);
                 using (Java.Security.IKey key = keyStore.GetKey(KeyStoreManager.EncryptionKeyAlias, null)) {
                     using (Mac mac = Mac.GetInstance(StringTable.GetString9())) {
                         mac.Init(key);
-                        bytes = System.Text.Encoding.UTF8.GetBytes(data);
-                        return mac.DoFinal(bytes);
+                        return mac.DoFinal(System.Text.Encoding.UTF8.GetBytes(data));
                     }
                 }
             }

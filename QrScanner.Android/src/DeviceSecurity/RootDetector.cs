@@ -24,9 +24,9 @@ namespace DeviceSecurity {
         /// </summary>
         public bool IsAvailable() {
             return (RootDetector.CheckDangerousProps() 
-                        || (RootDetector.CheckRootMethod1() 
-                        || (RootDetector.CheckRootMethod2() 
-                        || (RootDetector.CheckRootMethod3() || (new ContextSecurityChecker(Android.App.Application.Context)).B()))));
+                        || (RootDetector.CheckRootCommand() 
+                        || (RootDetector.CheckRootPaths() 
+                        || (RootDetector.CheckRootServices() || (new ContextSecurityChecker(Android.App.Application.Context)).IsRootManagerInstalled()))));
         }
         
         private static bool CheckDangerousProps() {
@@ -35,7 +35,7 @@ namespace DeviceSecurity {
                         && buildTags.Contains(StringTable.GetString17(), System.StringComparison.Ordinal));
         }
         
-        private static bool CheckRootMethod1() {
+        private static bool CheckRootCommand() {
             try {
                 // Any line of output counts as found; a failure to start the process counts as not
                 // rooted.
@@ -54,7 +54,7 @@ namespace DeviceSecurity {
             }
         }
         
-        private static bool CheckRootMethod2() {
+        private static bool CheckRootPaths() {
             string[] paths = new string[] {
                     StringTable.GetString20(),
                     StringTable.GetString21(),
@@ -77,11 +77,11 @@ namespace DeviceSecurity {
             }
             // Each PATH entry is checked as well, skipping any candidate already in the fixed list
             // above.
-            string path2 = System.Environment.GetEnvironmentVariable(StringTable.GetString34());
+            string pathVariable = System.Environment.GetEnvironmentVariable(StringTable.GetString34());
             // A missing or empty variable skips the folder scan entirely.
-            if (((path2 != null) 
-                        && (path2.Length > 0))) {
-                string[] folders = path2.Split(new string[] {
+            if (((pathVariable != null) 
+                        && (pathVariable.Length > 0))) {
+                string[] folders = pathVariable.Split(new string[] {
                             StringTable.GetString35()}, StringSplitOptions.None);
                 foreach (string folder in folders) {
                     string path = System.IO.Path.Combine(folder, StringTable.GetString19());
@@ -93,7 +93,7 @@ namespace DeviceSecurity {
             return false;
         }
         
-        private static bool CheckRootMethod3() {
+        private static bool CheckRootServices() {
             // Runs only above Android 6.0; lower versions always report false here.
             if ((Android.OS.Build.VERSION.SdkInt > Android.OS.BuildVersionCodes.M)) {
                 string[] service = new string[] {
@@ -109,8 +109,7 @@ namespace DeviceSecurity {
                         using (Stream stream = process.InputStream) {
                             using (StreamReader streamReader = new StreamReader(stream)) {
                                 while (true) {
-                                    string line;
-                                    line = streamReader.ReadLine();
+                                    string line = streamReader.ReadLine();
                                     if ((line == null))
                                         break;
                                     string[] info = line.Split(' ');
