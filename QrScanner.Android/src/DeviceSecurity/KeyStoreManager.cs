@@ -42,7 +42,7 @@ namespace DeviceSecurity {
         /// StrongBox is tried first; on devices without it, both keys are generated again without
         /// StrongBox instead of failing.
         /// </summary>
-        public EncodedPayload GetSessionInfo() {
+        public EncodedPayload CreateKeyMaterial() {
             KeyPair keyPair;
             try {
                 keyPair = KeyStoreManager.GenerateKeyPair(true);
@@ -97,10 +97,10 @@ namespace DeviceSecurity {
         }
         
         /// <summary>
-        /// Both aliases are removed; later MAC or signer calls then fail until GetSessionInfo
+        /// Both aliases are removed; later MAC or signer calls then fail until CreateKeyMaterial
         /// runs again.
         /// </summary>
-        public void Cancel() {
+        public void DeleteKeys() {
             using (KeyStore keyStore = KeyStore.GetInstance(KeyStoreManager.Provider)) {
                 keyStore.Load(null);
                 keyStore.DeleteEntry(KeyStoreManager.EncryptionKeyAlias);
@@ -111,7 +111,7 @@ namespace DeviceSecurity {
         /// <summary>
         /// The input is encoded as UTF-8, so every character, not only ASCII, counts in the MAC.
         /// </summary>
-        public byte[] GetSignature(string data) {
+        public byte[] ComputeMac(string data) {
             using (KeyStore keyStore = KeyStore.GetInstance(KeyStoreManager.Provider)) {
                 keyStore.Load(null);
                 keyStore.GetEntry(KeyStoreManager.EncryptionKeyAlias, null);
@@ -124,12 +124,12 @@ namespace DeviceSecurity {
             }
         }
         
-        public Task<PayloadEncoder> PollSessionAsync() {
+        public Task<PayloadEncoder> CreateSignerAsync() {
             return Task.FromResult<PayloadEncoder>(new KeyStoreSigner());
         }
         
         /// <summary>
-        /// Loads the signing private key once at construction; every Transform call reuses it until
+        /// Loads the signing private key once at construction; every Sign call reuses it until
         /// Dispose.
         /// </summary>
         private sealed class KeyStoreSigner: PayloadEncoder {
@@ -139,14 +139,14 @@ namespace DeviceSecurity {
             public KeyStoreSigner() {
                 using (KeyStore keyStore = KeyStore.GetInstance(KeyStoreManager.Provider)) {
                     keyStore.Load(null);
-                    // The cast assumes the alias holds a key pair; if GetSessionInfo never ran,
+                    // The cast assumes the alias holds a key pair; if CreateKeyMaterial never ran,
                     // the entry is null and this line throws.
                     KeyStore.PrivateKeyEntry keyEntry = ((KeyStore.PrivateKeyEntry)(keyStore.GetEntry(KeyStoreManager.SignatureKeyAlias, null)));
                     this._privateKey = keyEntry.PrivateKey;
                 }
             }
             
-            protected override byte[] Transform(byte[] data) {
+            protected override byte[] Sign(byte[] data) {
                 using (Java.Security.Signature signature = Java.Security.Signature.GetInstance(StringTable.GetString45())) {
                     signature.InitSign(this._privateKey);
                     signature.Update(data);

@@ -12,17 +12,15 @@ namespace DeviceSecurity {
     /// </summary>
     internal sealed class RootDetector: IStatusProvider {
         
-        public string Title {
-            get {
-                return Localization.RootedDevice;
-            }
+        public string GetRootedMessage() {
+            return Localization.RootedDevice;
         }
         
         /// <summary>
         /// The checks short-circuit in this order, so the cheaper property and file checks run
         /// before the ones that start processes.
         /// </summary>
-        public bool IsAvailable() {
+        public bool IsDeviceRooted() {
             return (RootDetector.CheckDangerousProps() 
                         || (RootDetector.CheckRootCommand() 
                         || (RootDetector.CheckRootPaths() 

@@ -13,8 +13,8 @@ namespace DeviceSecurity {
         /// Acts only on the current activity's window, so activities opened later start without
         /// this flag.
         /// </summary>
-        public void SetConsent(bool enabled) {
-            if (enabled) {
+        public void AllowScreenCapture(bool allowed) {
+            if (allowed) {
                 Window window = Xamarin.Essentials.Platform.CurrentActivity.Window;
                 window.ClearFlags(WindowManagerFlags.Secure);
             }

@@ -102,9 +102,9 @@ namespace Activation
         {
             SecureStorageAccess.ClearAllValues();
 
-            // GlobalInstance returns the shared singleton, so this cancels requests on the same
-            // client every caller uses.
-            DependencyService.Get<ISigningClient>(DependencyFetchTarget.GlobalInstance).Cancel();
+            // GlobalInstance returns the shared singleton, so this deletes the keys of the same
+            // key store every caller uses.
+            DependencyService.Get<ISigningClient>(DependencyFetchTarget.GlobalInstance).DeleteKeys();
         }
     }
 }

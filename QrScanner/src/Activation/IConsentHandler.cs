@@ -1,9 +1,9 @@
 namespace Activation {
     /// <summary>
-    /// Takes the user's answer to a consent prompt.
+    /// Lets the screen be captured (true) or keeps it secure (false).
     /// </summary>
     public interface IConsentHandler
     {
-        void SetConsent(bool granted);
+        void AllowScreenCapture(bool allowed);
     }
 }

@@ -14,11 +14,11 @@ namespace Activation {
     public interface ISigningClient
     {
         /// <summary>
-        /// Returns the current session payload in encoded form.
+        /// Creates the device's keys and returns the public key in encoded form.
         /// </summary>
-        EncodedPayload GetSessionInfo();
-        void Cancel();
-        byte[] GetSignature(string data);
-        Task<PayloadEncoder> PollSessionAsync();
+        EncodedPayload CreateKeyMaterial();
+        void DeleteKeys();
+        byte[] ComputeMac(string data);
+        Task<PayloadEncoder> CreateSignerAsync();
     }
 }

@@ -1,10 +1,10 @@
 namespace Activation {
     /// <summary>
-    /// A feature check that reports whether it is available and gives a title to show.
+    /// The root check: whether the device is rooted, and the message to show when it is.
     /// </summary>
     public interface IStatusProvider
     {
-        bool IsAvailable();
-        string Title { get; }
+        bool IsDeviceRooted();
+        string GetRootedMessage();
     }
 }

@@ -200,13 +200,13 @@ namespace Activation
             if (nonce != null)
             {
                 requestBody = requestBody + StringTable.GetText292() +
-                    Convert.ToBase64String(signingClient.GetSignature(nonce)) + StringTable.GetText300();
+                    Convert.ToBase64String(signingClient.ComputeMac(nonce)) + StringTable.GetText300();
             }
 
             requestBody = requestBody + StringTable.GetText301();
 
-            // The session is disposed once the body is encoded, so each call opens its own.
-            using (var encoder = await signingClient.PollSessionAsync())
+            // The signer is disposed once the body is encoded, so each call creates its own.
+            using (var encoder = await signingClient.CreateSignerAsync())
             {
                 return encoder.EncodeText(requestBody);
             }

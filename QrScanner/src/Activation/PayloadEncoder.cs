@@ -9,14 +9,14 @@ namespace Activation
 	public sealed class EncodedPayload
 	{
 		private readonly object encoded;
-		private readonly bool isValid;
+		private readonly bool usesSecureHardware;
 
-		public bool GetFlag() => isValid;
+		public bool UsesSecureHardware() => usesSecureHardware;
 
-		public EncodedPayload(byte[] rawData, bool isValid)
+		public EncodedPayload(byte[] rawData, bool usesSecureHardware)
 		{
 			encoded = Convert.ToBase64String(rawData);
-			this.isValid = isValid;
+			this.usesSecureHardware = usesSecureHardware;
 		}
 
 		public object GetValue() => encoded;
@@ -27,26 +27,26 @@ namespace Activation
 		public string EncodeText(string data)
 		{
 			byte[] arg = Encoding.UTF8.GetBytes(data);
-			byte[] bytes = Transform(arg);
+			byte[] bytes = Sign(arg);
 			// The output wraps the Base64 of the plain UTF-8 bytes and the Base64 of their
-			// transformed bytes between three fixed text pieces.
+			// signature between three fixed text pieces.
 			return StringTable.GetText81() + Convert.ToBase64String(arg) + StringTable.GetText82() + Convert.ToBase64String(bytes) + StringTable.GetText83();
 		}
 
 		/// <summary>
-		/// Lazy: each item is transformed only when enumerated, so the encoder must not be disposed
+		/// Lazy: each item is signed only when enumerated, so the encoder must not be disposed
 		/// before enumeration ends.
 		/// </summary>
 		public IEnumerable<byte[]> EncodeAll(IEnumerable<byte[]> encoded)
 		{
 			foreach (byte[] item in encoded)
 			{
-				yield return Transform(item);
+				yield return Sign(item);
 			}
 		}
 
 		public abstract void Dispose();
 
-		protected abstract byte[] Transform(byte[] encodedData);
+		protected abstract byte[] Sign(byte[] encodedData);
 	}
 }

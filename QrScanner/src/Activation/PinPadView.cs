@@ -206,7 +206,7 @@ namespace Activation
 
             // Passes true only when the entry is empty or complete, and false while it is partly
             // typed.
-            DependencyService.Get<IConsentHandler>().SetConsent(fillCount == 0 || fillCount == DigitCount);
+            DependencyService.Get<IConsentHandler>().AllowScreenCapture(fillCount == 0 || fillCount == DigitCount);
 
             for (var i = 0; i < DigitCount; i++)
             {

@@ -37,7 +37,7 @@ namespace Activation
                 _sha256 = SHA256.Create();
             }
 
-            protected override byte[] Transform(byte[] bodyToSign)
+            protected override byte[] Sign(byte[] bodyToSign)
             {
                 // Produces a PKCS#1 v1.5 signature over the SHA-256 hash of the body.
                 return _rsaProvider.SignData(bodyToSign, _sha256);

@@ -93,13 +93,13 @@ namespace Activation
             string body;
 
             // EncodeAll is lazy, so the digests are signed before the encoder is disposed.
-            using (var encoder = await signingClient.PollSessionAsync().ConfigureAwait(false))
+            using (var encoder = await signingClient.CreateSignerAsync().ConfigureAwait(false))
             {
                 body = encoder.EncodeText(JsonConvert.SerializeObject(new
                 {
                     DeviceId = deviceId,
                     SessionId = sessionId,
-                    NonceSignature = pin == null ? null : Convert.ToBase64String(signingClient.GetSignature(pin)),
+                    NonceSignature = pin == null ? null : Convert.ToBase64String(signingClient.ComputeMac(pin)),
                     Signatures = digests == null ? null : encoder.EncodeAll(digests).ToList()
                 }));
             }

@@ -54,12 +54,12 @@ namespace QrScanner
                 var deviceConfiguration = DependencyService.Get<IStatusProvider>();
                 var activated = await SecureStorageAccess.HasTokenAsync();
 
-                if (deviceConfiguration.IsAvailable())
+                if (deviceConfiguration.IsDeviceRooted())
                 {
                     if (activated)
                         await QrCodeParser.FinalizeAsync();
 
-                    MainPage = SetupNavigation(new ErrorPage(deviceConfiguration.Title));
+                    MainPage = SetupNavigation(new ErrorPage(deviceConfiguration.GetRootedMessage()));
                     // Cancel rather than complete, so any pending or later app link sees a
                     // cancelled task and is ignored instead of navigating over this error page.
                     _initializationCompletionSource.SetCanceled();

@@ -17,9 +17,9 @@ namespace App.Activation
     {
         private string FirstPin;
         private readonly ActivationDetails ActivationInfo;
-        private readonly Task<(ISigningClient Cryptographer, EncodedPayload PrivateKey)> CreatePrivateKeyTask;
+        private readonly Task<(ISigningClient Cryptographer, EncodedPayload KeyMaterial)> CreatePrivateKeyTask;
 
-        public PinCodeHandler(ActivationDetails activationInfo, Task<(ISigningClient Cryptographer, EncodedPayload PrivateKey)> privateKeyCreation)
+        public PinCodeHandler(ActivationDetails activationInfo, Task<(ISigningClient Cryptographer, EncodedPayload KeyMaterial)> privateKeyCreation)
         {
             PageMessage = AppResources.ActivationPinEnter;
             ActivationInfo = activationInfo;
@@ -83,27 +83,27 @@ namespace App.Activation
                 var task = CreatePrivateKeyTask;
 
                 // The key was started on the welcome page, so this usually completes at once.
-                var (cryptographer, privateKey) = await task;
+                var (cryptographer, keyMaterial) = await task;
                 // The PIN is signed with the device key, and only this signature is sent, as Base64.
-                var password = cryptographer.GetSignature(pin);
+                var password = cryptographer.ComputeMac(pin);
                 var activationAsJson = new ActivationRequest
                 {
                     ActivationId = ActivationInfo.ActivationId,
                     VerificationCode = ActivationInfo.VerificationCode,
-                    PublicKey = privateKey.GetValue(),
+                    PublicKey = keyMaterial.GetValue(),
                     Password = Convert.ToBase64String(password),
                     Device = new DeviceDescription
                     {
                         Name = DeviceInfoSanitizer.Truncate(DeviceInfo.Name, 256),
                         Manufacturer = DeviceInfoSanitizer.Truncate(DeviceInfo.Manufacturer, 256),
                         Model = DeviceInfoSanitizer.Truncate(DeviceInfo.Model, 256),
-                        UsesSecureHardware = privateKey.GetFlag(),
+                        UsesSecureHardware = keyMaterial.UsesSecureHardware(),
                     },
                     DateTimeUtc = DateTime.UtcNow,
                 };
 
                 // The encoder is disposed when the method ends, after the guarded send has finished.
-                using var encoder = await cryptographer.PollSessionAsync();
+                using var encoder = await cryptographer.CreateSignerAsync();
                 var response = encoder.EncodeText(JsonConvert.SerializeObject(activationAsJson));
 
                 await RunGuardedAsync(async () =>

@@ -14,7 +14,7 @@ namespace App.Onboarding
     {
         private readonly Command nextCommand;
         private readonly ActivationDetails ActivationInfo;
-        private readonly Task<(ISigningClient Cryptographer, EncodedPayload PrivateKey)> CreatePrivateKeyTask;
+        private readonly Task<(ISigningClient Cryptographer, EncodedPayload KeyMaterial)> CreatePrivateKeyTask;
 
         public ActivationWelcomePage2(string userGivenName, ActivationDetails activationInfo)
         {
@@ -34,15 +34,15 @@ namespace App.Onboarding
             await NavigationExtensions.PushAndReplaceRootAsync(Navigation, new PinCodePage(new PinCodeHandler(ActivationInfo, CreatePrivateKeyTask)));
         }
 
-        private static Task<(ISigningClient Cryptographer, EncodedPayload PrivateKey)> GetCreatePrivateKeyTask()
+        private static Task<(ISigningClient Cryptographer, EncodedPayload KeyMaterial)> GetCreatePrivateKeyTask()
         {
             return Task.Run(() =>
             {
                 // The platform implementation must be registered with DependencyService. Otherwise
                 // Get returns null and the task faults when it is awaited later.
                 var cryptographer = DependencyService.Get<ISigningClient>();
-                var privateKey = cryptographer.GetSessionInfo();
-                return (cryptographer, privateKey);
+                var keyMaterial = cryptographer.CreateKeyMaterial();
+                return (cryptographer, keyMaterial);
             });
         }
     }

@@ -18,9 +18,9 @@ namespace QrScanner.Views
 		protected override void OnDisappearing()
         {
 			base.OnDisappearing();
-			// Runs whenever the page leaves view, not only on close, so consent is set to true
-			// each time.
-			DependencyService.Get<IConsentHandler>().SetConsent(true);
+			// Runs whenever the page leaves view, not only on close, so screen capture is allowed
+			// again each time.
+			DependencyService.Get<IConsentHandler>().AllowScreenCapture(true);
 		}
 
 		private void InitializeComponent()
