@@ -26,8 +26,8 @@ namespace QRscanner
             // Tabs navigation mode must be set before tabs are added.
             this.ActionBar.NavigationMode = ActionBarNavigationMode.Tabs;
 
-            this.AddTab("About Us", 0, new SampleTabFragment());
-            this.AddTab("Our Companies", 0, new SampleTabFragment2());
+            this.AddTab("About Us", 0, new AboutUsTabFragment());
+            this.AddTab("Our Companies", 0, new OurCompaniesTabFragment());
 
             // On re-creation, restores the tab index saved in OnSaveInstanceState.
             if (bundle != null)
@@ -157,7 +157,7 @@ namespace QRscanner
             }
         }
 
-        private class SampleTabFragment : Fragment
+        private class AboutUsTabFragment : Fragment
         {
             public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
             {
@@ -190,7 +190,7 @@ namespace QRscanner
                 return view;
             }
         }
-        private class SampleTabFragment2 : Fragment
+        private class OurCompaniesTabFragment : Fragment
         {
             public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
             {
