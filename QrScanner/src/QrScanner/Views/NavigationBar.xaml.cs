@@ -173,14 +173,14 @@ namespace QrScanner.Views
         {
             // When opening from the menu button, the panel must be dragged more than a third of
             // the way in. At a width of 300 it opens only if TranslationX is 200 or less.
-            HandlePanRunning(parent, 0.6666666666666666);
+            HandlePanRunning(parent, 2.0 / 3);
         }
 
         private void HandleMenuPanCompleted(VisualElement parent)
         {
             // When dragging the open panel, moving it more than a third of the width to the right
             // closes it. At a width of 300 that means a TranslationX over 100.
-            HandlePanRunning(parent, 0.3333333333333333);
+            HandlePanRunning(parent, 1.0 / 3);
         }
 
 
