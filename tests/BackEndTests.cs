@@ -1,4 +1,4 @@
-// Issue 8: the eID app's back-end calls (QrCodeParser, UniversalLinkService, SigningLookup) against the back end
+// The eID app's back-end calls (QrCodeParser, UniversalLinkService, SigningLookup) against the back end
 // that stubs/start-servers.sh starts on https://localhost:5443 (stubs/BackEnd), run through the app as its Android
 // head starts it. Each test takes fresh copies of data.json's codes, so the file's own codes stay unused.
 using System;
