@@ -58,7 +58,7 @@ namespace Activation
         /// <summary>
         /// The back-press hook: called by the page when a back press is passed on.
         /// </summary>
-        internal virtual void StartSigning()
+        internal virtual void OnBackPressed()
         {
         }
 

@@ -20,7 +20,7 @@ namespace Activation
 
             if (!Preferences.ContainsKey(firstRunKey))
             {
-                InitializeServices();
+                ResetDevice();
 
                 // The marker is written after the reset, so if the reset throws, the key stays
                 // unset.
@@ -93,12 +93,12 @@ namespace Activation
         /// <param name="navigation">this is the navigation reference</param>
         public static async Task PushNotActivatedPageAsync(INavigation navigation)
         {
-            InitializeServices();
+            ResetDevice();
 
             await NavigationExtensions.SetRootAsync(navigation, new NotActivatedHomePage());
         }
 
-        public static void InitializeServices()
+        public static void ResetDevice()
         {
             SecureStorageAccess.ClearAllValues();
 

@@ -25,12 +25,12 @@ namespace Activation
         //////////////////////////////////////////////////////////////
         private static event EventHandler<UniversalLinkEventArgs> UniversalLinkInvoked;
 
-        public static void AddPageLoadedHandler(EventHandler<UniversalLinkEventArgs> handler)
+        public static void AddUniversalLinkInvokedHandler(EventHandler<UniversalLinkEventArgs> handler)
         {
             UniversalLinkInvoked += handler;
         }
 
-        public static void RemovePageLoadedHandler(EventHandler<UniversalLinkEventArgs> handler)
+        public static void RemoveUniversalLinkInvokedHandler(EventHandler<UniversalLinkEventArgs> handler)
         {
             UniversalLinkInvoked -= handler;
         }
@@ -41,7 +41,7 @@ namespace Activation
         /// <returns>
         ///     The parsed response, or <c>null</c> when the server did not answer with status OK.
         /// </returns>
-        internal static async Task<OrganizationVerificationResponse> PostPageAsync(Uri baseUri, string token)
+        internal static async Task<OrganizationVerificationResponse> VerifyOrganizationAsync(Uri baseUri, string token)
         {
             var requestUri = new Uri(baseUri, StringTable.GetText311());
             var deviceId = await SecureStorageAccess.GetTokenAsync().ConfigureAwait(false);

@@ -26,15 +26,13 @@ namespace Activation
         public static async Task FinalizeAsync()
         {
             await BlockDeviceAsync().ConfigureAwait(false);
-            DeviceService.InitializeServices();
+            DeviceService.ResetDevice();
         }
 
         public static Task<bool> IsConnectedToTheInternet()
         {
             return Task.FromResult(Connectivity.NetworkAccess == NetworkAccess.Internet);
         }
-
-        public static Task ProcessLinkAsync(Uri link) => TryFetchOfflineIdentityInformation(link);
 
         /// <summary>
         /// Looks up the login request of a link on a device that is not activated, so the back end

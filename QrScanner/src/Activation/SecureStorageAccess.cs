@@ -53,7 +53,7 @@ namespace Activation
         }
 
         /// <summary>
-        /// Unlike the token and secondary getters, this returns null when nothing is stored instead
+        /// Unlike the token and device private key getters, this returns null when nothing is stored instead
         /// of throwing.
         /// </summary>
         public static Task<string> GetPrimaryValueAsync()
@@ -61,14 +61,14 @@ namespace Activation
             return GetValueAsync(StorageKeys.GetPrimaryKey());
         }
 
-        public static Task<string> GetSecondaryValueAsync()
+        public static Task<string> GetDevicePrivateKeyAsync()
         {
-            return GetRequiredValueAsync(StorageKeys.GetSecondaryKey());
+            return GetRequiredValueAsync(StorageKeys.GetDevicePrivateKeyKey());
         }
 
-        public static async Task<bool> HasSecondaryValueAsync()
+        public static async Task<bool> HasDevicePrivateKeyAsync()
         {
-            var result = await GetValueAsync(StorageKeys.GetSecondaryKey()).ConfigureAwait(false);
+            var result = await GetValueAsync(StorageKeys.GetDevicePrivateKeyKey()).ConfigureAwait(false);
             return !string.IsNullOrEmpty(result);
         }
 
@@ -98,7 +98,7 @@ namespace Activation
         private static class StorageKeys
         {
             private static readonly string PrimaryKey = StringTable.GetText330();
-            private static readonly string SecondaryKey = StringTable.GetText331();
+            private static readonly string DevicePrivateKeyKey = StringTable.GetText331();
             private static readonly string TokenKey = StringTable.GetText332();
 
             public static string GetPrimaryKey()
@@ -106,9 +106,9 @@ namespace Activation
                 return PrimaryKey;
             }
 
-            public static string GetSecondaryKey()
+            public static string GetDevicePrivateKeyKey()
             {
-                return SecondaryKey;
+                return DevicePrivateKeyKey;
             }
 
             public static string GetTokenKey()

@@ -11,7 +11,7 @@ namespace Activation
         /// </summary>
         public static async Task<PayloadEncoder> CreateSignerAsync()
         {
-            var devicePrivateKeyXml = await SecureStorageAccess.GetSecondaryValueAsync().ConfigureAwait(false);
+            var devicePrivateKeyXml = await SecureStorageAccess.GetDevicePrivateKeyAsync().ConfigureAwait(false);
 
             return new RsaSigner(devicePrivateKeyXml);
         }
@@ -21,7 +21,7 @@ namespace Activation
         /// </summary>
         public static Task<bool> IsSignerAvailable()
         {
-            return SecureStorageAccess.HasSecondaryValueAsync();
+            return SecureStorageAccess.HasDevicePrivateKeyAsync();
         }
 
         private sealed class RsaSigner : PayloadEncoder

@@ -5,13 +5,13 @@ namespace Activation
     /// <summary>
     /// Pairs a signing outcome with the validated document, present only on success.
     /// </summary>
-    internal sealed class SigningResult2
+    internal sealed class SigningInformation
     {
         /// <summary>
         /// Type of valid result.
         /// </summary>
         /// <param name="validationResult">Validated document.</param>
-        public SigningResult2(DocumentValidation validationResult)
+        public SigningInformation(DocumentValidation validationResult)
         {
             // This constructor always marks the result as Valid.
             ValidationResult = validationResult;
@@ -22,7 +22,7 @@ namespace Activation
         /// Type of invalid result.
         /// </summary>
         /// <param name="signingResult">Signing result.</param>
-        public SigningResult2(SigningResult signingResult)
+        public SigningInformation(SigningResult signingResult)
         {
             // ValidationResult stays null here, even if Valid is passed, so check it before use.
             ESigningResult = signingResult;

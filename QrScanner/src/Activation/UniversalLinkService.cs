@@ -19,28 +19,26 @@ namespace Activation
     {
         private static readonly HttpClient _httpClient = HttpClientFactory.Create(ServiceEndpoints.ApiBaseUri);
 
-        public static Task<SigningResult2> GetSigningResultAsync(Uri link, string sessionId) => GetSigningInformationAsync(link, sessionId);
-
         /// <summary>
         /// Fetches the document of a signing session, or the reason this device may not sign it.
         /// </summary>
-        public static async Task<SigningResult2> GetSigningInformationAsync(Uri link, string sessionId)
+        public static async Task<SigningInformation> GetSigningInformationAsync(Uri link, string sessionId)
         {
             var response = await PostSignedAsync("signing/session", sessionId).ConfigureAwait(false);
             if (response.IsSuccessStatusCode)
-                return new SigningResult2(await response.Content.ReadAsAsync<DocumentValidation>().ConfigureAwait(false));
+                return new SigningInformation(await response.Content.ReadAsAsync<DocumentValidation>().ConfigureAwait(false));
 
             switch (response.StatusCode)
             {
                 case HttpStatusCode.NotFound:
-                    return new SigningResult2(SigningResult.DeviceNotFound);
+                    return new SigningInformation(SigningResult.DeviceNotFound);
                 case HttpStatusCode.Conflict:
-                    return new SigningResult2(SigningResult.CertificateInvalid);
+                    return new SigningInformation(SigningResult.CertificateInvalid);
                 case HttpStatusCode.BadRequest:
                     // The error code names the result, such as SessionCompleted or SignerUnderAge.
                     var payload = await response.Content.ReadAsAsync<ErrorResponse>().ConfigureAwait(false);
                     if (Enum.TryParse(payload?.Error?.Code, out SigningResult result))
-                        return new SigningResult2(result);
+                        return new SigningInformation(result);
                     break;
             }
 

@@ -190,7 +190,7 @@ namespace QrScanner
 
         private async Task HandleAuthenticationRouteAsync(Uri link, string token)
         {
-            var response = await SigningLookup.PostPageAsync(link, token);
+            var response = await SigningLookup.VerifyOrganizationAsync(link, token);
 
             // A null lookup result is treated as an unrecognised activation code, not as a
             // failure, so it shows a specific error message instead of the generic one.
@@ -212,9 +212,9 @@ namespace QrScanner
             // For an activated device the link is only looked up, and the user is then told to use
             // the in-app scanner. Otherwise the link is handed to the activation parser.
             if (showScannerAlert)
-                await SigningLookup.PostPageAsync(link, code);
+                await SigningLookup.VerifyOrganizationAsync(link, code);
             else
-                await QrCodeParser.ProcessLinkAsync(link);
+                await QrCodeParser.TryFetchOfflineIdentityInformation(link);
 
             await NavigationExtensions.SetRootAsync(MainPage.Navigation, DeviceService.CreateHomePage(showScannerAlert));
 
@@ -231,7 +231,7 @@ namespace QrScanner
             // page. The catch is local, so these errors are never passed to Crashes.TrackError.
             try
             {
-                var response = await UniversalLinkService.GetSigningResultAsync(link, token);
+                var response = await UniversalLinkService.GetSigningInformationAsync(link, token);
 
                 await new SessionResultHandler(MainPage.Navigation, link)
                     .HandleSessionResult(response.ESigningResult,

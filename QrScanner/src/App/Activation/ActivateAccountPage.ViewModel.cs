@@ -59,7 +59,7 @@ namespace App.Activation
             // instead of a name.
             if (activationInfo != null)
             {
-                var viewModel = new ActivationWelcomePage2(message, activationInfo);
+                var viewModel = new ActivationWelcomeViewModel(message, activationInfo);
                 // Replaces the root so that back navigation cannot return to the scanner.
                 await NavigationExtensions.PushAndReplaceRootAsync(Navigation, new ActivationWelcomePage(viewModel));
             }

@@ -83,11 +83,7 @@ namespace App.Activation
                 // InvalidRequestId takes the same route as a valid PIN.
                 case AuthenticationResult.InvalidRequestId:
                     {
-                        INavigation navigation = Navigation;
-
-                        ContentPage page = await DeviceService.GetStartPageAsync();
-
-                        await NavigationExtensions.SetRootAsync(navigation, page);
+                        await NavigationExtensions.SetRootAsync(Navigation, await DeviceService.GetStartPageAsync());
 
                         return true;
                     }
@@ -109,7 +105,7 @@ namespace App.Activation
                     // Subclass hook runs before navigation, so it still sees this page as current.
                     OnAccessBlocked();
 
-                    DeviceService.InitializeServices();
+                    DeviceService.ResetDevice();
 
                     // The root is replaced before the alert is awaited, so the user cannot return
                     // to the PIN screen after dismissing it.

@@ -80,10 +80,8 @@ namespace App.Activation
                 await Navigation.PushAsync(new LoadingPage(AppResources.ApplicationBeingActivated));
                 // Allow the loading page to display first
                 await Task.Delay(200);
-                var task = CreatePrivateKeyTask;
-
                 // The key was started on the welcome page, so this usually completes at once.
-                var (cryptographer, keyMaterial) = await task;
+                var (cryptographer, keyMaterial) = await CreatePrivateKeyTask;
                 // The PIN is signed with the device key, and only this signature is sent, as Base64.
                 var password = cryptographer.ComputeMac(pin);
                 var activationAsJson = new ActivationRequest

@@ -43,9 +43,9 @@ namespace App.Activation
         }
 
         /// <summary>
-        /// Starting this flow reports a user cancellation to the service.
+        /// Going back reports a user cancellation to the service.
         /// </summary>
-        internal override async void StartSigning()
+        internal override async void OnBackPressed()
         {
             await UniversalLinkService.SendUserCanceledSigning(ScannedUri);
         }

@@ -60,7 +60,7 @@ namespace App.Activation
 
         private async Task HandleAnonymousSigning(Uri qrCodeUri, string signingInformationUrl)
         {
-            var organizationResponse = await SigningLookup.PostPageAsync(qrCodeUri, signingInformationUrl);
+            var organizationResponse = await SigningLookup.VerifyOrganizationAsync(qrCodeUri, signingInformationUrl);
 
             // A null response is reported as an expired code, not as a network failure.
             if (organizationResponse == null)

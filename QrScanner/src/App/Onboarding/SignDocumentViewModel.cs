@@ -41,7 +41,7 @@ namespace App.Onboarding
 
             _isConsentNeeded = _model.IsConsentNeeded;
             _consentMessage = CreateConsentMessage(model);
-            _nextCommand = new Command(PlaceholderExecute);
+            _nextCommand = new Command(ExecuteNextCommand);
         }
 
         #region Implementation
@@ -63,7 +63,7 @@ namespace App.Onboarding
         /// The PIN page replaces the navigation root, so going back from PIN entry cannot return to
         /// this confirmation page.
         /// </summary>
-        private async void PlaceholderExecute(object obj)
+        private async void ExecuteNextCommand(object obj)
         {
             var pinCodePage = new PinCodePage(new SignUniversalLinkHandler(_qrUri, _model, _origin));
             await NavigationExtensions.PushAndReplaceRootAsync(Navigation, pinCodePage);
@@ -94,9 +94,9 @@ namespace App.Onboarding
         #region Overrides
 
         /// <summary>
-        /// This override tells the service the user cancelled signing instead of starting anything.
+        /// Going back tells the service the user cancelled signing.
         /// </summary>
-        internal override async void StartSigning()
+        internal override async void OnBackPressed()
         {
             await UniversalLinkService.SendUserCanceledSigning(_qrUri).ConfigureAwait(false);
         }

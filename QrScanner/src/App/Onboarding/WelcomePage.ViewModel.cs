@@ -10,13 +10,13 @@ namespace App.Onboarding
     /// <summary>
     /// Greets the user and leads to the PIN choice, while the device key is created in the background.
     /// </summary>
-    internal sealed class ActivationWelcomePage2 : ActivationBasePage
+    internal sealed class ActivationWelcomeViewModel : ActivationBasePage
     {
         private readonly Command nextCommand;
         private readonly ActivationDetails ActivationInfo;
         private readonly Task<(ISigningClient Cryptographer, EncodedPayload KeyMaterial)> CreatePrivateKeyTask;
 
-        public ActivationWelcomePage2(string userGivenName, ActivationDetails activationInfo)
+        public ActivationWelcomeViewModel(string userGivenName, ActivationDetails activationInfo)
         {
             PageTitle = AppResources.Success;
             PageMessage = string.Format(AppResources.ActivationQrCodeUserGreetings, userGivenName);

@@ -7,7 +7,7 @@ namespace QrScanner.Views
 {
     public class ActivationWelcomePage : PeachContentPage
     {
-        internal ActivationWelcomePage(ActivationWelcomePage2 model) : base(model)
+        internal ActivationWelcomePage(ActivationWelcomeViewModel model) : base(model)
         {
             this.InitializeComponent();
         }

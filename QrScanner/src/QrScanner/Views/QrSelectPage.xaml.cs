@@ -94,7 +94,7 @@ namespace QrScanner.Views
             // HasBackButton is set or this is the root page.
             if (this.activationPage.HasBackButton || this.Navigation.NavigationStack.Count <= 1)
             {
-                this.activationPage.StartSigning();
+                this.activationPage.OnBackPressed();
 
                 return base.OnBackButtonPressed();
             }
