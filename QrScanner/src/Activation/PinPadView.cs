@@ -222,11 +222,11 @@ namespace Activation
 
             this.Animate(
                 nameof(VibrateAnimation),
-                FrameIndex =>
+                progress =>
                 {
                     // The progress value runs from 0 to 1, so 4π gives two full left-right swings
                     // of up to 8 units.
-                    TranslationX = 8 * Math.Sin(Math.PI * 4 * FrameIndex);
+                    TranslationX = 8 * Math.Sin(Math.PI * 4 * progress);
                 },
                 rate: 64,
                 length: 250,
