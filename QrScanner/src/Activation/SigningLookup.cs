@@ -148,14 +148,14 @@ namespace Activation
                     if (errorCode == StringTable.GetText305()) return AuthenticationResult.BadPinTryOnce;
                     if (errorCode == StringTable.GetText306()) return AuthenticationResult.BadPinBlocked;
                     if (errorCode == StringTable.GetText307()) return AuthenticationResult.InvalidRequestId;
-                    var logData1 = new Dictionary<string, string>
+                    var errorLogData = new Dictionary<string, string>
                     {
                         [StringTable.GetText85()] = requestUri.ToString(),
                         [StringTable.GetText86()] = response.StatusCode.ToString(),
                         [StringTable.GetText309()] = payload?.Error?.Code,
                         [StringTable.GetText87()] = payload?.Error?.Message
                     };
-                    Analytics.TrackEvent(StringTable.GetText308(), logData1);
+                    Analytics.TrackEvent(StringTable.GetText308(), errorLogData);
                     break;
                 case HttpStatusCode.NotFound:
                     return AuthenticationResult.DeviceNotFound;
@@ -163,14 +163,14 @@ namespace Activation
                     return AuthenticationResult.CertificateInvalid;
                 default:
                     // The raw body is logged because its format is unknown for these statuses.
-                    var payload2 = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                    var logData2 = new Dictionary<string, string>
+                    var body = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                    var bodyLogData = new Dictionary<string, string>
                     {
                         [StringTable.GetText85()] = requestUri.ToString(),
                         [StringTable.GetText86()] = response.StatusCode.ToString(),
-                        [StringTable.GetText310()] = payload2
+                        [StringTable.GetText310()] = body
                     };
-                    Analytics.TrackEvent(StringTable.GetText308(), logData2);
+                    Analytics.TrackEvent(StringTable.GetText308(), bodyLogData);
                     break;
             }
 
