@@ -62,13 +62,13 @@ namespace Activation
 				{
 					try
 					{
-						bool result = await SecureStorageAccess.HasTokenAsync();
-						DeviceStatus status = await QrCodeParser.FetchStatusAsync(result, cts.Token);
+						bool hasToken = await SecureStorageAccess.HasTokenAsync();
+						DeviceStatus status = await QrCodeParser.FetchStatusAsync(hasToken, cts.Token);
 						if (status.ShouldUpdate)
 						{
 							await DeviceService.PushMessagePageAsync(page.Navigation);
 						}
-						else if (result && !status.DeviceKnown)
+						else if (hasToken && !status.DeviceKnown)
 						{
 							await DeviceService.ShowMissingActivationAsync(page.Navigation);
 						}

@@ -24,12 +24,12 @@ namespace Activation
 
 		public static async Task PushAndReplaceRootAsync(this INavigation nav, ContentPage page)
 		{
-			Page lastDevice = nav.NavigationStack.LastOrDefault();
+			Page lastPage = nav.NavigationStack.LastOrDefault();
 			await nav.PushAsync(page);
 			// The old top page is removed only if it is still on the stack after the push.
-			if (lastDevice != null && nav.NavigationStack.Contains(lastDevice))
+			if (lastPage != null && nav.NavigationStack.Contains(lastPage))
 			{
-				nav.RemovePage(lastDevice);
+				nav.RemovePage(lastPage);
 			}
 		}
 	}

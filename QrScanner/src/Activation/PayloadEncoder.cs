@@ -27,19 +27,19 @@ namespace Activation
 		public string EncodeText(string data)
 		{
 			byte[] arg = Encoding.UTF8.GetBytes(data);
-			byte[] bytes = Sign(arg);
+			byte[] signature = Sign(arg);
 			// The output wraps the Base64 of the plain UTF-8 bytes and the Base64 of their
 			// signature between three fixed text pieces.
-			return StringTable.GetText81() + Convert.ToBase64String(arg) + StringTable.GetText82() + Convert.ToBase64String(bytes) + StringTable.GetText83();
+			return StringTable.GetText81() + Convert.ToBase64String(arg) + StringTable.GetText82() + Convert.ToBase64String(signature) + StringTable.GetText83();
 		}
 
 		/// <summary>
 		/// Lazy: each item is signed only when enumerated, so the encoder must not be disposed
 		/// before enumeration ends.
 		/// </summary>
-		public IEnumerable<byte[]> EncodeAll(IEnumerable<byte[]> encoded)
+		public IEnumerable<byte[]> EncodeAll(IEnumerable<byte[]> digests)
 		{
-			foreach (byte[] item in encoded)
+			foreach (byte[] item in digests)
 			{
 				yield return Sign(item);
 			}

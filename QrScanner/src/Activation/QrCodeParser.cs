@@ -90,7 +90,7 @@ namespace Activation
         /// <summary>
         /// Sends the signed activation request and stores the device token the back end answers.
         /// </summary>
-        public static async Task<(string Message, bool Succeeded)> ParseActivationResponse(string signedRequest)
+        public static async Task<(string Message, bool Succeeded)> SendActivationAsync(string signedRequest)
         {
             var content = new StringContent(signedRequest, Encoding.UTF8, "application/json");
             var response = await _httpClient.PostAsync("activation", content).ConfigureAwait(false);

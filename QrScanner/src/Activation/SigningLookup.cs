@@ -92,14 +92,14 @@ namespace Activation
         /// <exception cref="HttpRequestException">
         ///     Thrown when a HTTP error occurs that cannot be providently handled within the method.
         /// </exception>
-        internal static async Task<AuthenticationResult> ResolveLinkAsync(Uri pageUrl, UniversalLinkOrigin? linkOrigin, string token, string source)
+        internal static async Task<AuthenticationResult> ResolveLinkAsync(Uri pageUrl, UniversalLinkOrigin? linkOrigin, string token, string pin)
         {
             var requestId = pageUrl.Segments.Last();
             // Having an origin is what marks the request as a universal link; without one it
             // counts as a scanned code.
             var launchMode = linkOrigin.HasValue ? LaunchMode.UniversalLink : LaunchMode.QrCode;
 
-            var body = await SignRequestAsync(requestId, token, launchMode, source).ConfigureAwait(false);
+            var body = await SignRequestAsync(requestId, token, launchMode, pin).ConfigureAwait(false);
 
             // Only the path is replaced; scheme, host, port and query are kept from the page
             // address.
@@ -195,8 +195,8 @@ namespace Activation
                               StringTable.GetText299() + launchMode.ToString() +
                               StringTable.GetText300();
 
-            // The signature part is added only when a value to sign is given; ResolveLinkAsync
-            // passes its source argument here.
+            // The MAC part is added only when a nonce is given; ResolveLinkAsync passes its PIN
+            // here.
             if (nonce != null)
             {
                 requestBody = requestBody + StringTable.GetText292() +
@@ -205,7 +205,7 @@ namespace Activation
 
             requestBody = requestBody + StringTable.GetText301();
 
-            // The signer is disposed once the body is encoded, so each call creates its own.
+            // The encoder is disposed once the body is encoded, so each call creates its own.
             using (var encoder = await signingClient.CreateSignerAsync())
             {
                 return encoder.EncodeText(requestBody);

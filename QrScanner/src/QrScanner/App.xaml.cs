@@ -51,15 +51,15 @@ namespace QrScanner
             try
             {
                 await SecureStorageAccess.MigrateLegacyKeyAsync();
-                var deviceConfiguration = DependencyService.Get<IStatusProvider>();
+                var rootCheck = DependencyService.Get<IStatusProvider>();
                 var activated = await SecureStorageAccess.HasTokenAsync();
 
-                if (deviceConfiguration.IsDeviceRooted())
+                if (rootCheck.IsDeviceRooted())
                 {
                     if (activated)
                         await QrCodeParser.FinalizeAsync();
 
-                    MainPage = SetupNavigation(new ErrorPage(deviceConfiguration.GetRootedMessage()));
+                    MainPage = SetupNavigation(new ErrorPage(rootCheck.GetRootedMessage()));
                     // Cancel rather than complete, so any pending or later app link sees a
                     // cancelled task and is ignored instead of navigating over this error page.
                     _initializationCompletionSource.SetCanceled();
@@ -82,21 +82,21 @@ namespace QrScanner
             }
         }
 
-        private async Task SetLoadingMenu(bool checkCamera)
+        private async Task SetLoadingMenu(bool activated)
         {
-            var navigationPage = SetupNavigation(DeviceService.CreateHomePage(checkCamera));
+            var navigationPage = SetupNavigation(DeviceService.CreateHomePage(activated));
 
             // The camera check, the scanner push and the signer check run only for an activated
             // device. The scanner page is pushed only when camera permission is already granted;
             // it is never requested here.
-            if (checkCamera)
+            if (activated)
             {
                 var permissionCameraStatus = await Permissions.CheckStatusAsync<Permissions.Camera>();
                 if (permissionCameraStatus == PermissionStatus.Granted)
                     await navigationPage.PushAsync(new QrScannerPage(new ScanResultHandler()));
             }
 
-            if (await CheckFeatureAvailableAsync(checkCamera))
+            if (await CheckFeatureAvailableAsync(activated))
             {
                 await navigationPage.PushAsync(new LoadingPage(null));
                 MainPage = navigationPage;

@@ -82,7 +82,7 @@ namespace App.Activation
                 await Task.Delay(200);
                 // The key was started on the welcome page, so this usually completes at once.
                 var (cryptographer, keyMaterial) = await CreatePrivateKeyTask;
-                // The PIN is signed with the device key, and only this signature is sent, as Base64.
+                // Only a MAC of the PIN, made with the device key, is sent, as Base64.
                 var password = cryptographer.ComputeMac(pin);
                 var activationAsJson = new ActivationRequest
                 {
@@ -102,11 +102,11 @@ namespace App.Activation
 
                 // The encoder is disposed when the method ends, after the guarded send has finished.
                 using var encoder = await cryptographer.CreateSignerAsync();
-                var response = encoder.EncodeText(JsonConvert.SerializeObject(activationAsJson));
+                var signedRequest = encoder.EncodeText(JsonConvert.SerializeObject(activationAsJson));
 
                 await RunGuardedAsync(async () =>
                 {
-                    var (message, succeeded) = await QrCodeParser.ParseActivationResponse(response);
+                    var (message, succeeded) = await QrCodeParser.SendActivationAsync(signedRequest);
                     PageMessage = message;
                     NavigateToResult(succeeded);
                 });

@@ -38,10 +38,10 @@ namespace App.Activation
                 // A completed flow fetches signing details, while a verifying retry only looks up
                 // the organisation for a login confirmation.
                 case FlowStage.Completed:
-                    await RunScanHandler(HandleAutheticatedSigning, scannedUri, additionalData);
+                    await RunScanHandler(HandleSigningCode, scannedUri, additionalData);
                     break;
                 case FlowStage.VerifyingRetry:
-                    await RunScanHandler(HandleAnonymousSigning, scannedUri, additionalData);
+                    await RunScanHandler(HandleAuthenticationCode, scannedUri, additionalData);
                     break;
                 // Activation and download codes are recognised but rejected with a message naming
                 // what the code looks like.
@@ -58,9 +58,9 @@ namespace App.Activation
             }
         }
 
-        private async Task HandleAnonymousSigning(Uri qrCodeUri, string signingInformationUrl)
+        private async Task HandleAuthenticationCode(Uri qrCodeUri, string code)
         {
-            var organizationResponse = await SigningLookup.VerifyOrganizationAsync(qrCodeUri, signingInformationUrl);
+            var organizationResponse = await SigningLookup.VerifyOrganizationAsync(qrCodeUri, code);
 
             // A null response is reported as an expired code, not as a network failure.
             if (organizationResponse == null)
@@ -73,7 +73,7 @@ namespace App.Activation
             }
         }
 
-        private async Task HandleAutheticatedSigning(Uri qrCodeUri, string signingInformationUrl)
+        private async Task HandleSigningCode(Uri qrCodeUri, string code)
         {
             // Captured before the loading page is pushed, so the page under the loading page can
             // be removed once the result is handled.
@@ -83,7 +83,7 @@ namespace App.Activation
 
             // No null check follows, so the result is assumed present when its properties are
             // read.
-            var signingInformation = await UniversalLinkService.GetSigningInformationAsync(qrCodeUri, signingInformationUrl);
+            var signingInformation = await UniversalLinkService.GetSigningInformationAsync(qrCodeUri, code);
 
             await new SessionResultHandler(Navigation, qrCodeUri).HandleSessionResult(signingInformation.ESigningResult,
                 () => NavigationExtensions.PushAndReplaceRootAsync(Navigation,

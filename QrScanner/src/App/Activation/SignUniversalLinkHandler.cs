@@ -34,7 +34,7 @@ namespace App.Activation
         private protected override async Task PrepareAuthentication()
         {
             var result = await UniversalLinkService.SignAndProgressToNextState(ScannedUri, _model, UniversalLinkOrigin, null);
-            await new SessionResultHandler(Navigation, ScannedUri).HandleRequestResult(result, PushSigningPage);
+            await new SessionResultHandler(Navigation, ScannedUri).HandleRequestResult(result, ShowStartPage);
         }
 
         private protected override async void OnAccessBlocked()
@@ -55,7 +55,7 @@ namespace App.Activation
         /// <summary>
         /// Replaces the whole navigation stack with the initial page chosen by the device service.
         /// </summary>
-        private async Task PushSigningPage()
+        private async Task ShowStartPage()
         {
             await NavigationExtensions.SetRootAsync(Navigation, await DeviceService.GetStartPageAsync());
         }

@@ -17,7 +17,7 @@ namespace App.Onboarding
         private readonly ICommand nextCommand;
         private readonly Uri AuthenticationQrCodeUrl;
         private readonly string verificationCode;
-        private readonly UniversalLinkOrigin? IdentityCameFromUniversalLink;
+        private readonly UniversalLinkOrigin? LinkOrigin;
 
         /// <summary>
         /// This overload is reached from a scanned code. It has no universal-link origin and shows
@@ -31,13 +31,13 @@ namespace App.Onboarding
         /// <summary>
         /// This constructor does not set HasBackButton, so only the other overload shows one.
         /// </summary>
-        public LoginConfirmationPage(OrganizationVerificationResponse identity, Uri authenticationQrCodeUrl, UniversalLinkOrigin? identityCameFromUniversalLink)
+        public LoginConfirmationPage(OrganizationVerificationResponse identity, Uri authenticationQrCodeUrl, UniversalLinkOrigin? linkOrigin)
         {
             nextCommand = new Command(ExecuteNextCommand);
             Organization = identity.OrganizationVisualInfo;
             AuthenticationQrCodeUrl = authenticationQrCodeUrl;
             verificationCode = identity.VerificationCode;
-            IdentityCameFromUniversalLink = identityCameFromUniversalLink;
+            LinkOrigin = linkOrigin;
             PageTitle = AppResources.ApplicationLoginPageTitle;
             // Organization must be assigned before this line, because the message is formatted
             // with its Name.
@@ -51,7 +51,7 @@ namespace App.Onboarding
         {
             // The verification code and link origin come from the confirmed identity. They are
             // passed on so the PIN step can complete this specific login.
-            var page = new PinCodePage(new LoginPinHandler(AuthenticationQrCodeUrl, IdentityCameFromUniversalLink, verificationCode));
+            var page = new PinCodePage(new LoginPinHandler(AuthenticationQrCodeUrl, LinkOrigin, verificationCode));
             await NavigationExtensions.PushAndReplaceRootAsync(Navigation, page);
         }
     }

@@ -146,13 +146,13 @@ namespace QrScanner.Views
             parent.SizeChanged += OnSizeChanged;
         }
 
-        private void HandlePanRunning(VisualElement parent, double padding)
+        private void SnapMenuPanel(VisualElement parent, double closeFraction)
         {
             var width = parent.Width;
             // The panel closes once it has moved past this fraction of the width and snaps open
             // otherwise. The result is not awaited, so the pan handler returns while the slide is
             // still running.
-            if (_menuPanel.TranslationX > (width * padding))
+            if (_menuPanel.TranslationX > (width * closeFraction))
             {
                 HideMenu(parent);
             }
@@ -173,14 +173,14 @@ namespace QrScanner.Views
         {
             // When opening from the menu button, the panel must be dragged more than a third of
             // the way in. At a width of 300 it opens only if TranslationX is 200 or less.
-            HandlePanRunning(parent, 2.0 / 3);
+            SnapMenuPanel(parent, 2.0 / 3);
         }
 
         private void HandleMenuPanCompleted(VisualElement parent)
         {
             // When dragging the open panel, moving it more than a third of the width to the right
             // closes it. At a width of 300 that means a TranslationX over 100.
-            HandlePanRunning(parent, 1.0 / 3);
+            SnapMenuPanel(parent, 1.0 / 3);
         }
 
 
