@@ -23,8 +23,7 @@ namespace Activation
 			public UserAgentHandler(HttpMessageHandler handler)
 				: base(handler)
 			{
-				string value = AppConfig.GetConfiguration()[StringTable.GetText313()];
-				AppValue = new ProductInfoHeaderValue(StringTable.GetText314(), value);
+				AppValue = new ProductInfoHeaderValue(StringTable.GetText314(), AppConfig.GetConfiguration()[StringTable.GetText313()]);
 				DeviceValue = new ProductInfoHeaderValue(Device.RuntimePlatform, null);
 			}
 
@@ -36,8 +35,7 @@ namespace Activation
 			{
 				request.Headers.UserAgent.Add(AppValue);
 				request.Headers.UserAgent.Add(DeviceValue);
-				string twoLetterISOLanguageName = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-				request.Headers.AcceptLanguage.Add(new StringWithQualityHeaderValue(twoLetterISOLanguageName));
+				request.Headers.AcceptLanguage.Add(new StringWithQualityHeaderValue(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName));
 				return base.SendAsync(request, cancellationToken);
 			}
 		}

@@ -69,8 +69,7 @@ namespace QrScanner.Views
         /// </summary>
         private object FindStaticResource(string key)
         {
-            object value;
-            if (this.Resources != null && this.Resources.TryGetValue(key, out value))
+            if (this.Resources != null && this.Resources.TryGetValue(key, out var value))
             {
                 return value;
             }
